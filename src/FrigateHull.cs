@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[System.Serializable]
+public class FrigateHull : MonoBehaviour {
+
+public EnemyShipFrigate Frigate;
+
+	/// <summary>
+	/// Damage equals the digit in the cannonball's clone name, 1 to 5. Any other object name leaves
+	/// Health unchanged.
+	/// </summary>
+	public virtual void OnTriggerEnter ( Collider theCollision  ) {
+		if ((theCollision.gameObject).name == "CannonBall1(Clone)" ) {
+            Frigate.Health  -=1;
+        }
+        if ((theCollision.gameObject).name == "CannonBall2(Clone)" ) {
+            Frigate.Health  -=2;
+        }
+         if ((theCollision.gameObject).name == "CannonBall3(Clone)" ) {
+            Frigate.Health  -=3;
+        }
+         if ((theCollision.gameObject).name == "CannonBall4(Clone)" ) {
+            Frigate.Health  -=4;
+        }
+         if ((theCollision.gameObject).name == "CannonBall5(Clone)" ) {
+            Frigate.Health  -=5;
+        }
+        
+     
+    }
+}

@@ -1,0 +1,104 @@
+[System.Serializable]
+public class Kraken : UnityEngine.MonoBehaviour {
+    public UnityEngine.Transform Player;
+    public UnityEngine.SphereCollider Col;
+    public UnityEngine.ParticleEmitter SurfaceSplash1;
+    public UnityEngine.ParticleEmitter SurfaceSplash2;
+    public UnityEngine.ParticleEmitter SurfaceSplash3;
+    public UnityEngine.Animation KrakenCam;
+    public UnityEngine.Animation CameraShake;
+    public bool Alive;
+    public bool Diving;
+
+    // Use this for initialization
+    public virtual void Start() {
+        CameraShake = (UnityEngine.Animation)UnityEngine.GameObject.Find("Camera").GetComponent(typeof(UnityEngine.Animation));
+    }
+
+    // Update is called once per frame
+    public virtual void Update() {
+        if (Player == null) Player = UnityEngine.GameObject.FindWithTag("Player").transform;
+        if (Alive) transform.rotation = UnityEngine.Quaternion.LookRotation(Player.position - transform.position);
+    }
+
+    /// <summary>
+    /// Coroutine: surface with splashes and cutaway camera, roar three times with camera shake,
+    /// then dive. Splashes lead the surface animation by two seconds.
+    /// </summary>
+    public virtual System.Collections.IEnumerator Encounter() {
+        SurfaceSplash1.emit = true;
+        SurfaceSplash2.emit = true;
+        SurfaceSplash3.emit = true;
+        yield return new UnityEngine.WaitForSeconds(2);
+        animation.Play("Surface");
+        KrakenCam.Play();
+        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        animation.Play("Roar");
+        CameraShake.Play();
+        // Waits three plays of the Roar clip, so the shake lasts that long before Stop.
+        yield return new UnityEngine.WaitForSeconds(animation["Roar"].length * 3);
+        CameraShake.Stop();
+        animation.Play("Dive");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+    }
+
+    /// <summary>
+    /// Raises the hit area to y = 0 after a four second splash lead, then surfaces.
+    /// </summary>
+    public virtual System.Collections.IEnumerator Roar() {
+        SurfaceSplash1.emit = true;
+        SurfaceSplash2.emit = true;
+        SurfaceSplash3.emit = true;
+        yield return new UnityEngine.WaitForSeconds(4);
+        int surfaceHeight = 0;
+        UnityEngine.Vector3 oldCenter = Col.center;
+        float newHeight = surfaceHeight;
+        UnityEngine.Vector3 newCenter = oldCenter;
+        newCenter.y = newHeight;
+        Col.center = newCenter;
+        animation.Play("Surface");
+        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        // Skips the roar if Dive or Die ran during the wait, so it cannot override those clips.
+        if (!Diving) animation.Play("Roar");
+    }
+
+    /// <summary>
+    /// Diving stays true for one Dive clip length, blocking a pending roar from Roar.
+    /// </summary>
+    public virtual System.Collections.IEnumerator Dive() {
+        Diving = true;
+        animation.Play("Dive");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+        // Drops the hit area to y = -5, five units below where Roar puts it.
+        int diveHeight = -5;
+        UnityEngine.Vector3 oldCenter = Col.center;
+        float newHeight = diveHeight;
+        UnityEngine.Vector3 newCenter = oldCenter;
+        newCenter.y = newHeight;
+        Col.center = newCenter;
+        yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
+        Diving = false;
+    }
+
+    /// <summary>
+    /// Sets Diving without resetting it, so no later Roar can replace the Die clip.
+    /// </summary>
+    public virtual void Die() {
+        Alive = false;
+        Diving = true;
+        animation.Play("Die");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+    }
+
+    public virtual void Main() { }
+    public Kraken() {
+        // Starts alive so Update turns it toward the player from the first frame.
+        Alive = true;
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Default quest flow: idles until CurrentQuest becomes Quest4, then guides the player through San
+/// Pedro and a battle area, and finally hands over to NextQuest.
+/// </summary>
+[Serializable]
+public class QuestDefault : MonoBehaviour
+{
+    public FloatingJoystick Joystick;
+
+    public ShipCamera Cam;
+
+    public MiniMap Map;
+
+    public Gate QuestGate;
+
+    public MusicMan Music;
+
+    public QuestTrigger QuestTrigger;
+
+    public QuestTrigger QuestCompTrigger;
+
+    public AreaTrigger StartTrigger;
+
+    public QuestMessage QuestMsg;
+
+    public QuestMessage QuestCompMsg;
+
+    public SpeechBubble Speech;
+
+    public Transform SanPedro;
+
+    public GameObject NextQuest;
+
+    public QuestDefault()
+    {
+    }
+
+    public virtual IEnumerator Start()
+    {
+        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+        Cam = (ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
+        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
+        QuestGate = (Gate) GameObject.Find("Gate").GetComponent(typeof(Gate));
+        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
+
+        // Polls every frame so this object can sit in the scene before its quest is reached.
+        while (PlayerPrefs.GetString("CurrentQuest") != "Quest4")
+        {
+            yield return null;
+        }
+
+        QuestTrigger.enabled = true;
+
+        QuestGate.StartCoroutine(QuestGate.Close());
+
+        Map.Objective = new Vector3(106, 11, -61);
+
+        while (!QuestTrigger.enter)
+        {
+            yield return null;
+        }
+
+        // The joystick stays disabled while the camera shows SanPedro and until the message is
+        // accepted.
+        Joystick.Disable();
+
+        Cam.target = SanPedro;
+        yield return new WaitForSeconds(1);
+
+        QuestMsg.Open();
+
+        while (!QuestMsg.Okay)
+        {
+            yield return null;
+        }
+
+        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Joystick.enabled = true;
+
+        Map.Objective = new Vector3(-187, 11, -208);
+
+        while (!StartTrigger.enter)
+        {
+            yield return null;
+        }
+
+        Music.StartCoroutine(Music.PlayBattle());
+
+        Map.Objective = new Vector3(-278, 11, -118);
+        QuestCompTrigger.enabled = true;
+
+        while (!QuestCompTrigger.enter)
+        {
+            yield return null;
+        }
+
+        Music.StartCoroutine(Music.PlayBackground());
+
+        QuestGate.StartCoroutine(QuestGate.Open());
+
+        Joystick.Disable();
+
+        Music.QuestComplete();
+        QuestCompMsg.Open();
+
+        while (!QuestCompMsg.Okay)
+        {
+            yield return null;
+        }
+
+        Joystick.enabled = true;
+
+        // CurrentQuest is set before NextQuest is spawned, so a new quest that polls CurrentQuest
+        // starts straight away.
+        PlayerPrefs.SetString("CurrentQuest", "Quest5");
+        Instantiate(NextQuest, Vector3.zero, Quaternion.identity);
+
+        Destroy(gameObject);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+[Serializable]
+public class QuestMessage : MonoBehaviour
+{
+	public GUITexture Button; // the okay button
+	public bool Okay = false;
+	
+	public virtual void FixedUpdate() // Called every physics frame
+	{
+		// Touches are ignored while the button is disabled, so a hidden dialog cannot be
+		// confirmed.
+		if (Button.enabled && Input.touchCount > 0) // If the button is acvtive and there is any screen touch
+		{
+			foreach (Touch touch in Input.touches) // For all screen touches
+			{
+				if (touch.phase == TouchPhase.Began && (Button.HitTest(touch.position))) // If user touches the button
+				{
+					StartCoroutine(Hit()); // Click the button
+				}
+			}	
+		}	
+	}
+	
+	public virtual IEnumerator Hit() // Called when the button is pressed
+	{
+		Okay = true; // Set button to hit
+		// Yielding a Type object is not a recognised instruction, so this resumes on the next
+		// frame.
+		yield return typeof(WaitForFixedUpdate);
+		Okay = false; // Set button to off
+		// Okay is cleared before Close, so readers see it true for only that single frame.
+		Close(); // Close the menu
+	}
+	
+	public virtual void Open()  // Called from another script
+	{
+		animation.Play("QuestMessageOpen"); // Opens the Message
+	}
+	
+	public virtual void Close()  // Called from another script
+	{
+		animation.Play("QuestMessageClose"); // Closes the Message
+	}
+	
+	public virtual void Main() {}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Final placeholder quest: shows one message at a trigger and then points the map at a closing
+/// objective.
+/// </summary>
+[Serializable]
+public class QuestTBC : MonoBehaviour
+{
+    public FloatingJoystick Joystick;
+
+    public MiniMap Map;
+
+    public MusicMan Music;
+
+    public QuestTrigger QuestTrigger;
+
+    public QuestMessage QuestMsg;
+
+    public MeshRenderer QuestMarker;
+
+    public QuestTBC()
+    {
+    }
+
+    public virtual IEnumerator Start()
+    {
+        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
+        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
+
+        QuestMarker = (MeshRenderer) GameObject.Find("ObjectiveMarker").GetComponent(typeof(MeshRenderer));
+
+        QuestTrigger.enabled = true;
+        Map.Objective = new Vector3(-298, 11, -285);
+        // The global objective marker is hidden for this quest while the minimap objective is
+        // still set.
+        QuestMarker.enabled = false;
+
+        while (!QuestTrigger.enter)
+        {
+            yield return null;
+        }
+
+        Joystick.Disable();
+
+        QuestMsg.Open();
+
+        while (!QuestMsg.Okay)
+        {
+            yield return null;
+        }
+
+        Joystick.enabled = true;
+
+        Map.Objective = new Vector3(108, 11, -77);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; its methods are empty.
+/// </summary>
+[Serializable]
+public class RockPlacer : MonoBehaviour
+{
+    public RockPlacer()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}
