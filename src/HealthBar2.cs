@@ -83,7 +83,7 @@ public class HealthBar2 : MonoBehaviour
 			Seg4.texture = Seg; // Set Segment Texture
 			Seg5.texture = End; // Set Segment Texture
 		}
-		if (Player.MaxHealth == 200) // Need more HP
+		if (Player.MaxHealth == 250) // Need more HP
 		{
 			MaxLength = 0.00177f; // Move Bar for new HP
 			Seg2.enabled = true; // Show Segment

@@ -175,7 +175,7 @@ public class Quest6Replay : MonoBehaviour
 
         QuestGate.StartCoroutine(QuestGate.Open());
 
-        // The icon grade and the Quest3 value both follow the stored Quest6 value; any value other
+        // The icon grade and the upgrade both follow the stored Quest6 value; any value other
         // than Comp1 or Comp2 leaves both unchanged.
         if (PlayerPrefs.GetString("Quest6") == "Comp1")
         {
@@ -191,12 +191,12 @@ public class Quest6Replay : MonoBehaviour
 
         if (PlayerPrefs.GetString("Quest6") == "Comp1")
         {
-            PlayerPrefs.SetString("Quest3", "Comp2");
+            PlayerPrefs.SetString("Quest6", "Comp2");
         }
 
-        if (PlayerPrefs.GetString("Quest6") == "Comp2")
+        else if (PlayerPrefs.GetString("Quest6") == "Comp2")
         {
-            PlayerPrefs.SetString("Quest3", "Comp3");
+            PlayerPrefs.SetString("Quest6", "Comp3");
         }
 
         Destroy(gameObject);
