@@ -40,6 +40,9 @@ public static class Level
         Add<Camera>(camera);
         Clips(camera, "CameraShake");
         pivot.Cam = camera.transform;
+        var listener = Add<FollowTransform>("Listener");
+        listener.targetTransform = pivot.transform;
+        listener.faceForward = true;
 
         var joystick = Add<FloatingJoystick>("Joystick");
         joystick.Wheel = Tex("Wheel", 0, 0, 0, 0, .5f, joystick.transform);
@@ -247,10 +250,10 @@ public static class Level
         save.Music = music;
         for (int n = 1; n <= 10; n++)
         {
-            // The lighthouse (2) lies east of the start, the others on the way north; the ship starts 10
-            // units south of its checkpoint, outside the trigger.
-            var point = Trig<Checkpoint>("SavePoint" + n, null, new Vector3(n == 2 ? 15 : 0, 0, n < 3 ? 10 : 15 * n), 3);
-            point.location = point.transform.position + new Vector3(0, 0, -10);
+            // The lighthouse (2) lies east of the start, the others on the way north; the ship starts 6
+            // units south of its checkpoint, clear of every trigger.
+            var point = Trig<Checkpoint>("SavePoint" + n, null, new Vector3(n == 2 ? 15 : 0, 0, n < 3 ? 6 : 15 * n), 3);
+            point.location = point.transform.position + new Vector3(0, 0, -6);
             point.Border = Go("Border", point.transform);
             Add<MeshRenderer>(point.Border);
             point.CheckpointNum = n;

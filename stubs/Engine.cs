@@ -16,8 +16,10 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static int pendingLevel = -1;
         internal static double now;
-        static long tick;
+        static long tick, frame;
 
+        /// <summary>The objects in the scene, for the host to look over.</summary>
+        public static IEnumerable<GameObject> Objects { get { return scene; } }
         /// <summary>Set by Application.Quit; the host ends its loop.</summary>
         public static bool quit;
         /// <summary>Exceptions thrown by scripts, logged and passed over as Unity does.</summary>
@@ -50,16 +52,16 @@ namespace UnityEngine
         public static void Frame()
         {
             now += Time.deltaTime;
+            frame++;
             Pass("Start");
             if (Time.timeScale > 0)
             {
                 Pass("FixedUpdate");
                 Physics.Step(Time.fixedDeltaTime);
-                Resume(w => w is WaitForFixedUpdate, tick + 1);
+                Resume(true);
             }
-            long update = tick + 1;
             Pass("Update");
-            Resume(w => !(w is WaitForFixedUpdate), update);
+            Resume(false);
             Event.current = new Event { type = EventType.Repaint };
             Pass("OnGUI");
             foreach (var o in doomed.ToArray())
@@ -136,6 +138,7 @@ namespace UnityEngine
         static void Step(Coroutine c)
         {
             c.tick = tick;
+            c.frame = frame;
             try { c.done = !c.routine.MoveNext(); }
             catch (Exception e) { c.done = true; Log(c.owner, "coroutine", e); }
             if (c.done) return;
@@ -144,13 +147,14 @@ namespace UnityEngine
             if (w != null) c.until = now + w.seconds - 1e-6;
         }
 
-        /// <summary>Resumes the coroutines, last stepped before the given tick, whose wait matches and is over.</summary>
-        static void Resume(Predicate<object> kind, long before)
+        /// <summary>Resumes the coroutines whose wait is over: after the physics step those waiting on
+        /// WaitForFixedUpdate since before it, after Update the others that last ran in an earlier frame.</summary>
+        static void Resume(bool fixedStep)
         {
             tick++;
             foreach (var c in coroutines.ToArray())
             {
-                if (c.done || c.tick >= before || !c.owner || !kind(c.wait)) continue;
+                if (c.done || !c.owner || (c.wait is WaitForFixedUpdate) != fixedStep || (fixedStep ? c.tick == tick : c.frame == frame)) continue;
                 if (c.wait is WaitForSeconds && now < c.until) continue;
                 if (c.wait is Coroutine && !((Coroutine)c.wait).done) continue;
                 Step(c);

@@ -105,7 +105,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal object wait;
         internal double until;
-        internal long tick;
+        internal long tick, frame;
         internal bool done;
     }
 
