@@ -268,7 +268,7 @@ public static class Level
 
     /// <summary>A quest prefab: every field that the quest does not look up itself gets its object,
     /// triggers 12 units apart on a short sail north of the start and enemies beside them.</summary>
-    static GameObject Quest<T>(string name, GameObject next, int number) where T : MonoBehaviour
+    public static GameObject Quest<T>(string name, GameObject next, int number) where T : MonoBehaviour
     {
         var root = Go(name);
         Clips(root, "PreIntro Intro=3 Quest1Start=3 Encounter=4 Return=2");
@@ -301,7 +301,7 @@ public static class Level
                 value = message;
             }
             else if (type == typeof(Button)) value = Btn(f.Name, OkayX, OkayY, t);
-            else if (type == typeof(Animation)) value = Clips(Go(f.Name, t), "SpeechBubble=2");
+            else if (type == typeof(Animation)) value = Clips(Go(f.Name, t), "SpeechBubble=2 MessageOpen MessageClose");
             else if (type == typeof(SpeechBubble))
             {
                 // A bubble shares its object with the speech animation of the same name, if any.
@@ -510,13 +510,14 @@ public static class Level
         return root;
     }
 
-    static void Gate(string name, float x, float z)
+    public static Gate Gate(string name, float x, float z)
     {
         var gate = Add<Gate>(name, null, x, 0, z);
         gate.Gate1 = Go("Gate1", gate.transform, -2).transform;
         gate.Gate1.localEulerAngles = new Vector3(0, 270, 0);
         gate.Gate2 = Go("Gate2", gate.transform, 2).transform;
         gate.Gate2.localEulerAngles = new Vector3(0, 90, 0);
+        return gate;
     }
 
     static T Trig<T>(string name, Transform parent, Vector3 pos, float radius) where T : Component

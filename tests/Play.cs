@@ -29,6 +29,7 @@ public abstract class Play
     /// <summary>Builds level 0 from these prefs (key, value pairs) and plays its first frames.</summary>
     protected static void Start(params object[] prefs)
     {
+        PlayerPrefs.DeleteAll();
         for (int i = 0; i < prefs.Length; i += 2)
             if (prefs[i + 1] is int) PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
             else PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
