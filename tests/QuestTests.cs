@@ -32,6 +32,21 @@ public class QuestTests : Play
         Okay();
     }
 
+    /// <summary>Reaches the trigger and confirms the message that it opens.</summary>
+    static void Reach(Component trigger, Component message)
+    {
+        Enter(trigger, () => Opened(message));
+        Okay();
+    }
+
+    /// <summary>The quest stored how it ended and handed over to the next one.</summary>
+    static void Handed(string quest, string end, string next)
+    {
+        Assert.Equal(end, PlayerPrefs.GetString(quest));
+        Assert.Equal("Active", PlayerPrefs.GetString(next));
+        Assert.NotNull(GameObject.Find(next + "(Clone)"));
+    }
+
     /// <summary>Lowers Ramirez to 10 health and, once he escapes, puts him in the escape area.</summary>
     static void Escape(RamirezDestroyer ramirez, EnemyAreaTrigger area)
     {
@@ -63,9 +78,7 @@ public class QuestTests : Play
         Confirm(q.SaveMsg);
         Confirm(q.SanPedroMsg);
         Frames(1);
-        Assert.Equal("Comp", PlayerPrefs.GetString("Quest0"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest1"));
-        Assert.NotNull(GameObject.Find("Quest1(Clone)"));
+        Handed("Quest0", "Comp", "Quest1");
         Assert.Null(GameObject.Find("Quest0(Clone)"));
         Assert.Empty(Engine.errors);
     }
@@ -97,9 +110,7 @@ public class QuestTests : Play
         Confirm(q.ReturnMsg);
         Frames(1);
         Assert.True(q.Lighthouse.enabled);
-        Assert.Equal("Comp", PlayerPrefs.GetString("Quest1"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest2"));
-        Assert.NotNull(GameObject.Find("Quest2(Clone)"));
+        Handed("Quest1", "Comp", "Quest2");
     }
 
     [Fact]
@@ -109,13 +120,11 @@ public class QuestTests : Play
         var q = Quest<Quest2>("Quest2");
         Player.Health = 1000;
         Enter(q.GateTrigger, () => Find<Gate>("SanPedroGate").Opened);
-        Enter(q.SanPedroTrigger, () => Opened(q.QuestMsg));
-        Okay();
+        Reach(q.SanPedroTrigger, q.QuestMsg);
         Sail(q.GateTrigger);
         Player.transform.position = Vector3.zero;
         Confirm(q.MapMsg1);
-        Enter(q.CargoTrigger, () => Opened(q.CargoMsg));
-        Okay();
+        Reach(q.CargoTrigger, q.CargoMsg);
         Until(() => q.SuppliesSpeech.played != null);
         q.Enemy1.Health = 0;
         Seconds(1);
@@ -132,9 +141,7 @@ public class QuestTests : Play
         Frames(1);
         Assert.True(GameObject.Find("ShopTrigger").collider.enabled);
         Assert.True(Find<GUITexture>("ShopIcon").enabled);
-        Assert.Equal("Comp", PlayerPrefs.GetString("Quest2"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest3"));
-        Assert.NotNull(GameObject.Find("Quest3(Clone)"));
+        Handed("Quest2", "Comp", "Quest3");
     }
 
     [Fact]
@@ -143,24 +150,20 @@ public class QuestTests : Play
         Start("Quest0", "Comp", "Quest3", "Active");
         var q = Quest<Quest3>("Quest3");
         Player.Health = 1000;
-        Enter(q.QuestTrigger, () => Opened(q.QuestMsg));
-        Okay();
+        Reach(q.QuestTrigger, q.QuestMsg);
         Assert.Equal("Active2", PlayerPrefs.GetString("Quest3"));
         Enter(q.WaypointTrigger, () => Find<MiniMap>("Map").Objective.x == -187);
         Enter(q.CatanTrigger, () => q.DefendSpeech.played != null);
         Enter(q.RamirezTrigger, () => q.RamirezSpeech.played != null);
         Escape(q.Ramirez, q.EscapeTrigger);
         int coins = Coins;
-        Enter(q.QuestCompTrigger, () => Opened(q.QuestCompMsg));
-        Okay();
+        Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Assert.Equal(coins + 500, Coins);
         Assert.Equal(3, Count("Chest(Clone)"));
         Assert.Equal("Active", PlayerPrefs.GetString("Treasure3"));
         Seconds(1.1f);
         Assert.Equal(0.3f, Find<QuestIcon>("QuestIconCatan").Bstar.localScale.x);
-        Assert.Equal("Comp1", PlayerPrefs.GetString("Quest3"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest4"));
-        Assert.NotNull(GameObject.Find("Quest4(Clone)"));
+        Handed("Quest3", "Comp1", "Quest4");
     }
 
     [Fact]
@@ -169,8 +172,7 @@ public class QuestTests : Play
         Start("Quest0", "Comp", "Quest4", "Active");
         var q = Quest<Quest4>("Quest4");
         Player.Health = 1000;
-        Enter(q.QuestTrigger, () => Opened(q.QuestMsg));
-        Okay();
+        Reach(q.QuestTrigger, q.QuestMsg);
         Enter(q.StartTrigger, () => Find<MiniMap>("Map").Objective.x == 470);
         Enter(q.EventTrigger, () => q.WhyAttackSpeech.animation.played != null);
         Assert.Same(Player.transform, q.WhyAttackSpeech.Target);
@@ -178,13 +180,10 @@ public class QuestTests : Play
         Sail(q.QuestCompTrigger);
         Assert.False(Opened(q.QuestCompMsg));
         q.LastShip.Health = 0;
-        Enter(q.QuestCompTrigger, () => Opened(q.QuestCompMsg));
-        Okay();
+        Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Seconds(1.1f);
         Assert.Equal(0.3f, Find<QuestIcon>("QuestIconTikenharu").Bstar.localScale.x);
-        Assert.Equal("Comp1", PlayerPrefs.GetString("Quest4"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest5"));
-        Assert.NotNull(GameObject.Find("Quest5(Clone)"));
+        Handed("Quest4", "Comp1", "Quest5");
     }
 
     [Fact]
@@ -212,14 +211,11 @@ public class QuestTests : Play
         Until(() => boss.Defeat, 1);
         Assert.Equal("Die", boss.Kraken.animation.played);
         int coins = Coins;
-        Enter(q.QuestCompTrigger, () => Opened(q.QuestCompMsg));
-        Okay();
+        Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Assert.Equal(coins + 500, Coins);
         Assert.Equal(4, Count("Chest(Clone)"));
         Assert.Equal("Active", PlayerPrefs.GetString("Treasure7"));
-        Assert.Equal("Comp1", PlayerPrefs.GetString("Quest5"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest6"));
-        Assert.NotNull(GameObject.Find("Quest6(Clone)"));
+        Handed("Quest5", "Comp1", "Quest6");
         Assert.Empty(Engine.errors);
     }
 
@@ -268,15 +264,12 @@ public class QuestTests : Play
         Enter(q.StartTrigger, () => Find<MiniMap>("Map").Objective.z == 291);
         Enter(q.RamirezTrigger, () => q.RamirezSpeech.played != null);
         Escape(q.Ramirez, q.EscapeTrigger);
-        Enter(q.QuestCompTrigger, () => Opened(q.QuestCompMsg));
-        Okay();
+        Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Assert.Equal(coins + 1000, Coins);
         Assert.Equal(3, Count("Chest(Clone)"));
         Seconds(1.1f);
         Assert.Equal(0.3f, Find<QuestIcon>("QuestIconTerasia").Bstar.localScale.x);
-        Assert.Equal("Comp1", PlayerPrefs.GetString("Quest6"));
-        Assert.Equal("Active", PlayerPrefs.GetString("Quest7"));
-        Assert.NotNull(GameObject.Find("Quest7(Clone)"));
+        Handed("Quest6", "Comp1", "Quest7");
     }
 
     [Fact]
@@ -287,8 +280,7 @@ public class QuestTests : Play
         Frames(1);
         Assert.False(Find<MeshRenderer>("ObjectiveMarker").enabled);
         Assert.Equal(-298, tbc.Map.Objective.x);
-        Enter(tbc.QuestTrigger, () => Opened(tbc.QuestMsg));
-        Okay();
+        Reach(tbc.QuestTrigger, tbc.QuestMsg);
         Assert.True(tbc.Joystick.enabled);
         Assert.Equal(108, tbc.Map.Objective.x);
 
@@ -298,11 +290,9 @@ public class QuestTests : Play
         Seconds(2);
         Assert.False(q.QuestTrigger.enabled);
         PlayerPrefs.SetString("CurrentQuest", "Quest4");
-        Enter(q.QuestTrigger, () => Opened(q.QuestMsg));
-        Okay();
+        Reach(q.QuestTrigger, q.QuestMsg);
         Enter(q.StartTrigger, () => q.QuestCompTrigger.enabled);
-        Enter(q.QuestCompTrigger, () => Opened(q.QuestCompMsg));
-        Okay();
+        Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Frames(1);
         Assert.Equal("Quest5", PlayerPrefs.GetString("CurrentQuest"));
         Assert.NotNull(GameObject.Find("Next(Clone)"));
@@ -362,8 +352,7 @@ public class QuestTests : Play
         Enter(r.CatanTrigger, () => r.DefendSpeech.played != null);
         Enter(r.RamirezTrigger, () => r.RamirezSpeech.played != null);
         Escape(r.Ramirez, r.EscapeTrigger);
-        Enter(r.QuestCompTrigger, () => Opened(r.QuestCompMsg));
-        Okay();
+        Reach(r.QuestCompTrigger, r.QuestCompMsg);
     }
 
     [Fact]
@@ -389,16 +378,14 @@ public class QuestTests : Play
                     Enter(r.StartTrigger, () => Find<MiniMap>("Map").Challenge.x == 470);
                     Enter(r.EventTrigger, () => r.WhyAttackSpeech.animation.played != null);
                     r.LastShip.Health = 0;
-                    Enter(r.QuestCompTrigger, () => Opened(r.QuestCompMsg));
-                    Okay();
+                    Reach(r.QuestCompTrigger, r.QuestCompMsg);
                 }
                 if (n == 2)
                 {
                     var r = (Quest5Replay)script;
                     r.Kraken.Health = 0;
                     Enter(r.QuestTrigger, () => r.Kraken.Kraken.KrakenCam.played != null);
-                    Enter(r.QuestCompTrigger, () => Opened(r.QuestCompMsg));
-                    Okay();
+                    Reach(r.QuestCompTrigger, r.QuestCompMsg);
                 }
                 if (n == 3)
                 {
@@ -406,8 +393,7 @@ public class QuestTests : Play
                     Enter(r.StartTrigger, () => Find<MiniMap>("Map").Challenge.z == 291);
                     Enter(r.RamirezTrigger, () => r.RamirezSpeech.played != null);
                     Escape(r.Ramirez, r.EscapeTrigger);
-                    Enter(r.QuestCompTrigger, () => Opened(r.QuestCompMsg));
-                    Okay();
+                    Reach(r.QuestCompTrigger, r.QuestCompMsg);
                 }
                 Frames(1);
                 Assert.False(replay);
