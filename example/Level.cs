@@ -520,7 +520,8 @@ public static class Level
         return gate;
     }
 
-    static T Trig<T>(string name, Transform parent, Vector3 pos, float radius) where T : Component
+    /// <summary>A trigger sphere with the quest trigger's clips and a T, or the T the object already has.</summary>
+    public static T Trig<T>(string name, Transform parent, Vector3 pos, float radius) where T : Component
     {
         return (T)Trig<T>(typeof(T), name, parent, pos, radius);
     }
@@ -532,13 +533,13 @@ public static class Level
         c.isTrigger = true;
         c.radius = radius;
         Clips(g, "QuestTriggerOpen QuestTrigger QuestTriggerClose");
-        return (T)g.AddComponent(type);
+        return (T)(g.GetComponent(type) ?? g.AddComponent(type));
     }
 
     static Button Btn(string name, float x, float y, Transform parent = null) { return Add<Button>(Tex(name, x, y, .1f, .1f, .5f, parent).gameObject); }
 
     /// <summary>A GUI texture at a viewport position, scaled to a fraction of the screen.</summary>
-    static GUITexture Tex(string name, float x, float y, float w = .1f, float h = .1f, float alpha = .5f, Transform parent = null)
+    public static GUITexture Tex(string name, float x, float y, float w = .1f, float h = .1f, float alpha = .5f, Transform parent = null)
     {
         var t = Add<GUITexture>(name, parent, x, y);
         t.transform.localScale = new Vector3(w, h, 1);

@@ -71,26 +71,6 @@ public abstract class Play
             t.transform.position.y * Screen.height + t.pixelInset.y + t.pixelInset.height / 2);
     }
 
-    /// <summary>A new object at a viewport position with a GUI texture a tenth of the screen across.</summary>
-    protected static GUITexture Gui(string name, float x, float y)
-    {
-        var t = new GameObject(name).AddComponent<GUITexture>();
-        t.transform.position = new Vector3(x, y, 0);
-        t.transform.localScale = new Vector3(.1f, .1f, 1);
-        return t;
-    }
-
-    /// <summary>A new object with a trigger sphere at the given place.</summary>
-    protected static T Trigger<T>(string name, Vector3 at, float radius) where T : Component
-    {
-        var g = new GameObject(name);
-        g.transform.position = at;
-        var c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = radius;
-        return g.AddComponent<T>();
-    }
-
     protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
     protected static ShipControl Player { get { return GameObject.FindWithTag("Player").GetComponent<ShipControl>(); } }
     protected static int Count(string name) { return Objects(name).Length; }

@@ -39,9 +39,15 @@ public class QuestTests : Play
         Okay();
     }
 
-    /// <summary>The quest stored how it ended and handed over to the next one.</summary>
-    static void Handed(string quest, string end, string next)
+    /// <summary>The quest stored how it ended and handed over to the next one; with an icon, a second
+    /// later the icon shows its bronze star.</summary>
+    static void Handed(string quest, string end, string next, string icon = null)
     {
+        if (icon != null)
+        {
+            Seconds(1.1f);
+            Assert.Equal(0.3f, Find<QuestIcon>(icon).Bstar.localScale.x);
+        }
         Assert.Equal(end, PlayerPrefs.GetString(quest));
         Assert.Equal("Active", PlayerPrefs.GetString(next));
         Assert.NotNull(GameObject.Find(next + "(Clone)"));
@@ -161,9 +167,7 @@ public class QuestTests : Play
         Assert.Equal(coins + 500, Coins);
         Assert.Equal(3, Count("Chest(Clone)"));
         Assert.Equal("Active", PlayerPrefs.GetString("Treasure3"));
-        Seconds(1.1f);
-        Assert.Equal(0.3f, Find<QuestIcon>("QuestIconCatan").Bstar.localScale.x);
-        Handed("Quest3", "Comp1", "Quest4");
+        Handed("Quest3", "Comp1", "Quest4", "QuestIconCatan");
     }
 
     [Fact]
@@ -181,9 +185,7 @@ public class QuestTests : Play
         Assert.False(Opened(q.QuestCompMsg));
         q.LastShip.Health = 0;
         Reach(q.QuestCompTrigger, q.QuestCompMsg);
-        Seconds(1.1f);
-        Assert.Equal(0.3f, Find<QuestIcon>("QuestIconTikenharu").Bstar.localScale.x);
-        Handed("Quest4", "Comp1", "Quest5");
+        Handed("Quest4", "Comp1", "Quest5", "QuestIconTikenharu");
     }
 
     [Fact]
@@ -267,9 +269,7 @@ public class QuestTests : Play
         Reach(q.QuestCompTrigger, q.QuestCompMsg);
         Assert.Equal(coins + 1000, Coins);
         Assert.Equal(3, Count("Chest(Clone)"));
-        Seconds(1.1f);
-        Assert.Equal(0.3f, Find<QuestIcon>("QuestIconTerasia").Bstar.localScale.x);
-        Handed("Quest6", "Comp1", "Quest7");
+        Handed("Quest6", "Comp1", "Quest7", "QuestIconTerasia");
     }
 
     [Fact]

@@ -183,7 +183,7 @@ public class ShopHudTests : Play
         foreach (var wipe in new[] { typeof(resetbutton), typeof(DeleteSave) })
         {
             PlayerPrefs.SetString("Quest0", "Comp");
-            var button = Gui("Wipe", .5f, .5f);
+            var button = Level.Tex("Wipe", .5f, .5f);
             button.gameObject.AddComponent(wipe);
             Tap(button);
             Assert.False(button);
@@ -201,7 +201,7 @@ public class ShopHudTests : Play
         var ammo = Find<AmmoCount2>("AmmoCount");
         var coins = Find<CoinCount>("CoinCount");
         var ticker = Find<Ticker>("Ticker");
-        var oldBar = Gui("OldBar", .5f, .5f).gameObject.AddComponent<HealthBar>();
+        var oldBar = Level.Tex("OldBar", .5f, .5f).gameObject.AddComponent<HealthBar>();
         var oldAmmo = new GameObject("OldAmmo").AddComponent<AmmoCount>();
         oldAmmo.gameObject.AddComponent<GUIText>();
         Seconds(1.1f);
@@ -294,7 +294,7 @@ public class ShopHudTests : Play
 
         var screen = Camera.main.WorldToScreenPoint(GameObject.Find("SanPedro").transform.position);
         Assert.Equal(screen.x / Screen.width, GameObject.Find("SanPedroIcon").transform.position.x, 3);
-        var bubble = Gui("Bubble", 0, 0).gameObject.AddComponent<SpeechBubble>();
+        var bubble = Level.Tex("Bubble", 0, 0).gameObject.AddComponent<SpeechBubble>();
         bubble.Target = GameObject.Find("SanPedro").transform;
         Frames(60);
         screen = Camera.main.WorldToScreenPoint(bubble.Target.position);
@@ -396,8 +396,7 @@ public class ShopHudTests : Play
             gun.localRotation = Quaternion.Euler(0, i > 6 ? 0 : i > 3 ? 90 : -90, 0);
             set(i > 6 ? (i == 7 ? "ForwardCannonA" : "ForwardCannonB") : "SideCannon" + i, gun);
         }
-        var hull = Trigger<HullCollision>("Hull", g.transform.position, 1);
-        hull.transform.parent = g.transform;
+        var hull = Level.Trig<HullCollision>("Hull", g.transform, Vector3.zero, 1);
         var sinker = new GameObject("Sinker");
         var sinking = sinker.AddComponent<Sinking>();
         sinking.Ship = sinker;
@@ -435,7 +434,7 @@ public class ShopHudTests : Play
 
             foreach (var pickup in new[] { "Health(Clone)", "Ammo(Clone)", "Coins(Clone)", "Chest(Clone)", "Health" })
             {
-                var item = Trigger<Transform>(pickup, ship.transform.position, 1);
+                var item = Level.Trig<Transform>(pickup, null, ship.transform.position, 1);
                 Frames(1);
                 UnityEngine.Object.Destroy(item.gameObject);
                 Frames(1);
@@ -477,7 +476,7 @@ public class ShopHudTests : Play
         var q = new GameObject("Quest0old");
         q.AddComponent<Animation>().AddClip("Intro", 1);
         var tutorial = q.AddComponent<Quest0old>();
-        Func<string, float, GUITexture> tex = (name, y) => { var t = Gui(name, .5f, y); t.color = new Color(1, 1, 1, 0); return t; };
+        Func<string, float, GUITexture> tex = (name, y) => Level.Tex(name, .5f, y, .1f, .1f, 0);
         tutorial.Fade = tex("Fade", .5f);
         tutorial.Text = q.AddComponent<MeshRenderer>();
         tutorial.Text.material.color = new Color(1, 1, 1, 0);
@@ -503,7 +502,7 @@ public class ShopHudTests : Play
             message.gameObject.AddComponent<Animation>().AddClip("MessageOpen", 1);
             typeof(Quest0old).GetField(name).SetValue(tutorial, message);
         }
-        tutorial.NavArea = Trigger<AreaTrigger>("NavArea", new Vector3(40, 0, -291), 6);
+        tutorial.NavArea = Level.Trig<AreaTrigger>("NavArea", null, new Vector3(40, 0, -291), 6);
         tutorial.lighthouse0 = Find<Checkpoint>("SavePoint2");
         tutorial.Joystick = Find<FloatingJoystick>("Joystick");
         new GameObject("Startpoint");
@@ -540,8 +539,8 @@ public class ShopHudTests : Play
         Start("Quest0", "Comp");
         var streamer = new GameObject("Streamer").AddComponent<LoadObjects>();
         streamer.Level = "Island";
-        streamer.Load = Trigger<AreaTrigger>("Load", new Vector3(100, 0, 100), 3);
-        streamer.Remove = Trigger<AreaTrigger>("Remove", new Vector3(100, 0, 100), 20);
+        streamer.Load = Level.Trig<AreaTrigger>("Load", null, new Vector3(100, 0, 100), 3);
+        streamer.Remove = Level.Trig<AreaTrigger>("Remove", null, new Vector3(100, 0, 100), 20);
         Sail(streamer.Load);
         Assert.True(streamer.Loaded);
         Player.transform.position = new Vector3(100, 0, 110);
