@@ -88,7 +88,7 @@ public static class Level
         world.Cam = pivot;
         world.MapButton = Btn("MapButton", .85f, .92f);
         world.Gui = gui.animation;
-        var mapCam = Add<MapCam>("MapCam", null, 0, 60, 0);
+        var mapCam = Add<MapCam>("MapCam");
         mapCam.World = world;
         world.CamTarget = mapCam.transform;
 
@@ -342,8 +342,12 @@ public static class Level
     {
         var g = Body(name, parent, pos);
         var ship = Add<MonoBehaviour>(type, g);
-        Set(ship, "Ship", g);
+        // The model under the root sinks, so the Drop left at the root floats at the surface.
+        Set(ship, "Ship", Go("Model", g.transform));
         Set(ship, "Health", type == typeof(VayneManOfWar) ? 60 : 10);
+        // Ramirez holds out above the quests' escape line of 10, and a heavier drag lets him make
+        // the turn within 2 units of his second waypoint.
+        if (type == typeof(RamirezDestroyer)) { Set(ship, "Health", 30); g.rigidbody.drag = 2; }
         Set(ship, "currentWaypoint", 1);
         Set(ship, "CannonBall", ball1.rigidbody);
         Set(ship, "Drop", ammoDrop);
@@ -451,7 +455,7 @@ public static class Level
     }
 
     /// <summary>Guns prefix first.. down one side (-1 port, 1 starboard), each tilted down a degree so
-    /// that, with no gravity simulated, its ball still meets the water some 17 units out.</summary>
+    /// that its ball, which has no gravity, still meets the water some 17 units out.</summary>
     static void Guns(object script, Transform ship, string prefix, int count, float side, int first)
     {
         for (int i = 0; i < count; i++)
@@ -475,7 +479,7 @@ public static class Level
     static GameObject Ball(string name)
     {
         var g = Go(name);
-        Add<Rigidbody>(g);
+        Add<Rigidbody>(g).useGravity = false;
         var c = Add<SphereCollider>(g);
         c.isTrigger = true;
         c.radius = .2f;

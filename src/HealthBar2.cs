@@ -109,7 +109,7 @@ public class HealthBar2 : MonoBehaviour
 			SmoothHealth++; // Lingering health goes up
 		}
 		// When healing, Bar2 is green at the new Health and Bar1 trails behind it.
-		if (Player.Health > SmoothHealth) // The Green Bar is in Front ( Gain HP )
+		if (Player.Health >= SmoothHealth) // The Green Bar is in Front ( Gain HP )
 		{
 			var length = Player.Health * MaxLength * Screen.width; // Sets the Front Bar to Current Health
 			var pos = Bar2.pixelInset;

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's physics, plainly: forces move bodies, overlapping colliders send
-// trigger messages and rays find colliders. No gravity, buoyancy or collision response.
+// Stand-in for the Unity engine's physics, plainly: forces and gravity move bodies, overlapping
+// colliders send trigger messages and rays find colliders. No buoyancy or collision response: a body
+// with gravity stops at the sea's level, y 0, as the scene's water holds the ships up there.
 using System;
 using System.Collections.Generic;
 
@@ -20,8 +21,11 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity = (velocity + force / mass * dt) * Mathf.Clamp01(1 - drag * dt);
-                transform.position += velocity * dt;
+                Vector3 gravity = useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero;
+                velocity = (velocity + (force / mass + gravity) * dt) * Mathf.Clamp01(1 - drag * dt);
+                Vector3 position = transform.position + velocity * dt;
+                if (useGravity && position.y < 0) { position.y = 0; velocity.y = 0; }
+                transform.position = position;
             }
             force = Vector3.zero;
         }

@@ -107,6 +107,8 @@ public class QuestTests : Play
         Player.transform.position = q.RamirezTrans.position + new Vector3(-20, 0, 0);
         Frames(40);
         Assert.True(q.RamirezTrans.forward.x < -0.2f);
+        Seconds(1);
+        Assert.False(q.Ramirez.escape);
         q.Ramirez.Health = 10;
         Until(() => q.Ramirez.escape);
         Assert.Equal("SpeechBubble", q.EscapeSpeech.played);
@@ -328,7 +330,12 @@ public class QuestTests : Play
         Assert.Equal(0, icon.Sstar.localScale.x);
         Assert.Equal(0, Find<QuestIcon>("QuestIconTikenharu").guiTexture.color.a);
         Tap(Find<GUITexture>("MapButton"));
+        // Dragging the map north-west brings Catan's icon onto the screen.
+        Touch(700, 300, TouchPhase.Began);
+        Touch(720, 275, TouchPhase.Moved, 20, -25);
         Seconds(5);
+        Assert.InRange(icon.transform.position.x, 0, 1);
+        Assert.InRange(icon.transform.position.y, 0, 1);
         Tap(icon.guiTexture);
         Assert.Equal("DialogOpen", icon.Dialog.played);
         Tap(icon.Okay);
@@ -336,6 +343,8 @@ public class QuestTests : Play
         Assert.False(icon.Map.MapMode);
         var replay = Quest<Quest3Replay>("Quest3Replay");
         Assert.True(Vector3.Distance(new Vector3(-150, 2.1f, -240), Player.transform.position) < 0.5f);
+        Seconds(1);
+        Assert.Equal(0, Player.transform.position.y);
         Assert.True(Find<MiniMap>("Map").ChallengeActive);
         int coins = Coins;
         Play3(replay);

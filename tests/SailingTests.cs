@@ -192,12 +192,13 @@ public class SailingTests : Play
             type.GetField("Health").SetValue(ship, 0);
             int drops = Count("AmmoPickup(Clone)");
             Seconds(1);
-            Assert.True(ship.transform.position.y < 0);
+            Assert.True(((GameObject)get("Ship")).transform.position.y < 0);
             Seconds(1);
             Assert.False(((ParticleEmitter)get("Wake")).emit);
             Seconds(2.1f);
             Assert.False(ship, type.Name);
             Assert.Equal(drops + 1, Count("AmmoPickup(Clone)"));
+            Assert.Equal(0, Objects("AmmoPickup(Clone)").Last().transform.position.y);
         }
     }
 
@@ -253,13 +254,7 @@ public class SailingTests : Play
         Assert.True(Vector3.Dot(vayne.transform.forward, (Player.transform.position - vayne.transform.position).normalized) > 0.5f);
 
         ramirez.escape = true;
-        ramirez.transform.position = ramirez.Waypoint3.position;
-        ramirez.currentWaypoint = 3;
-        Frames(1);
-        Assert.Equal(4, ramirez.currentWaypoint);
-        ramirez.transform.position = ramirez.Waypoint4.position;
-        Frames(1);
-        Assert.False(ramirez);
+        Until(() => !ramirez, 20);
     }
 
     [Fact]

@@ -223,6 +223,9 @@ public class ShopHudTests : Play
         Assert.Equal("100g", coins.guiText.text);
         Assert.Equal(coins.NormColor.b, coins.guiText.material.color.b);
         Assert.Equal("40/50", bar.Count.text);
+        Player.Health = 39;
+        Frames(1);
+        Assert.Equal(39 * 0.0023f * 960, bar.Bar1.pixelInset.width, 2);
         Store.Coins = 50;
         Frames(1);
         Assert.Equal(coins.NegColor.g, coins.guiText.material.color.g);
@@ -305,6 +308,8 @@ public class ShopHudTests : Play
         Assert.Same(world.CamTarget, world.Cam.target);
         Assert.Equal(2, Camera.main.cullingMask);
         Assert.Equal("GuiFadeOut", world.Gui.played);
+        Seconds(3);
+        Assert.InRange(GameObject.Find("SanPedroIcon").transform.position.y, 0, 1);
         var mapCam = GameObject.Find("MapCam").transform;
         float x = mapCam.position.x;
         Touch(700, 300, TouchPhase.Began);
