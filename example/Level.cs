@@ -344,11 +344,11 @@ public static class Level
         var ship = Add<MonoBehaviour>(type, g);
         // The model under the root sinks, so the Drop left at the root floats at the surface.
         Set(ship, "Ship", Go("Model", g.transform));
-        Set(ship, "Health", type == typeof(VayneManOfWar) ? 60 : 10);
         // Ramirez holds out above the quests' escape line of 10 for ten hits, within the balls
         // that ship 1 and a crate give, and a heavier drag lets him make the turn within 2 units
         // of his second waypoint.
-        if (type == typeof(RamirezDestroyer)) { Set(ship, "Health", 20); g.rigidbody.drag = 2; }
+        Set(ship, "Health", type == typeof(VayneManOfWar) ? 60 : type == typeof(RamirezDestroyer) ? 20 : 10);
+        if (type == typeof(RamirezDestroyer)) g.rigidbody.drag = 2;
         Set(ship, "currentWaypoint", 1);
         Set(ship, "CannonBall", ball1.rigidbody);
         Set(ship, "Drop", ammoDrop);
