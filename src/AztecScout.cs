@@ -23,6 +23,7 @@ public class AztecScout : MonoBehaviour
     public bool reloading;
     public int Health;
     public GameObject Drop;
+    bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
     public ParticleEmitter Wake;
 
     public AztecScout()
@@ -81,7 +82,8 @@ public class AztecScout : MonoBehaviour
         yield return new WaitForSeconds(1.4f);
         Wake.emit = false;
         yield return new WaitForSeconds(2.6f);
-        Instantiate(Drop, this.transform.position, this.transform.rotation);
+        if (!dropped) Instantiate(Drop, this.transform.position, this.transform.rotation);
+        dropped = true;
         Destroy(this.gameObject);
     }
 
@@ -135,12 +137,12 @@ public class AztecScout : MonoBehaviour
         }
         if (playerDist < 10)
         {
-            var strafeRotation = transform.rotation.y + 20;
-            var strafeRotationY = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-            var strafeTarget = default(Quaternion);
-            strafeTarget = transform.rotation;
+            var strafeRotation = transform.eulerAngles.y + 20;
+            var strafeRotationY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+            var strafeTarget = default(Vector3);
+            strafeTarget = transform.eulerAngles;
             strafeTarget.y = strafeRotationY;
-            transform.rotation = strafeTarget;
+            transform.eulerAngles = strafeTarget;
             rigidbody.AddRelativeForce(Vector3.forward * 2);
         }
         var hit = default(RaycastHit);

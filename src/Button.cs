@@ -16,10 +16,11 @@ public class Button : MonoBehaviour
 		{
 			foreach (Touch touch in Input.touches) // Checks all screen touches
 			{
-				// Hit is re-evaluated for every touch in the list each step.
+				// Hit is re-evaluated for each touch in the list each step, until one began on the button.
 				if (touch.phase == TouchPhase.Began && (guiTexture.HitTest(touch.position))) // If user touches the button
 				{
 					Hit = true;
+					break;
 				}
 				else
 				{

@@ -24,12 +24,12 @@ public class CoinCount : MonoBehaviour
 		if (Count < Gold.Coins) // If the count if less than coins
 		{
 			guiText.material.color = PosColor; // Set color to added
-			Count += Increment; // Increase Count
+			Count = Mathf.Min(Count + Increment, Gold.Coins); // Increase Count, up to the coins
 		}
 		if (Count > Gold.Coins) // If the count if more than coins
 		{
 			guiText.material.color = NegColor; // Set color to removed
-			Count -= Increment; // Decrease count
+			Count = Mathf.Max(Count - Increment, Gold.Coins); // Decrease count, down to the coins
 		}
 		if (Count == Gold.Coins) // If the count is equal to coins
 		{

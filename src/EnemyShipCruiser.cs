@@ -32,6 +32,7 @@ public class EnemyShipCruiser : MonoBehaviour
     public bool reloading;
     public int Health;
     public GameObject Drop;
+    bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
     public ParticleEmitter Wake;
 
     public EnemyShipCruiser()
@@ -90,7 +91,8 @@ public class EnemyShipCruiser : MonoBehaviour
         yield return new WaitForSeconds(1.4f);
         Wake.emit = false;
         yield return new WaitForSeconds(2.6f);
-        Instantiate(Drop, this.transform.position, this.transform.rotation);
+        if (!dropped) Instantiate(Drop, this.transform.position, this.transform.rotation);
+        dropped = true;
         Destroy(this.gameObject);
     }
 
@@ -143,13 +145,13 @@ public class EnemyShipCruiser : MonoBehaviour
         }
         if (playerDist < 10)
         {
-            // Strafe step is +10 on the quaternion y here, half the smaller ships' +20.
-            var strafeRotation = transform.rotation.y + 10;
-            var strafeRotationY = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-            var strafeTarget = default(Quaternion);
-            strafeTarget = transform.rotation;
+            // Strafe step is +10 degrees here, half the smaller ships' +20.
+            var strafeRotation = transform.eulerAngles.y + 10;
+            var strafeRotationY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+            var strafeTarget = default(Vector3);
+            strafeTarget = transform.eulerAngles;
             strafeTarget.y = strafeRotationY;
-            transform.rotation = strafeTarget;
+            transform.eulerAngles = strafeTarget;
             rigidbody.AddRelativeForce(Vector3.forward * 3);
         }
         var hit = default(RaycastHit);

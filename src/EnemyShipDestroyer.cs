@@ -38,6 +38,7 @@ public class EnemyShipDestroyer : MonoBehaviour
 	public int Health;
 	
 	public GameObject Drop;
+	bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
 	
 	public ParticleEmitter Wake;
 	
@@ -87,7 +88,8 @@ public class EnemyShipDestroyer : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.6f);
 		
-		Instantiate(Drop, transform.position, transform.rotation);
+		if (!dropped) Instantiate(Drop, transform.position, transform.rotation);
+		dropped = true;
 		Destroy(gameObject);
 	}
 	
@@ -144,12 +146,12 @@ public class EnemyShipDestroyer : MonoBehaviour
 		
 		if (playerDist < 10)
 		{
-			// Adds 30 to a quaternion component, and SmoothStep by the time step moves only a
-			// small fraction of that, giving a slow steady turn while circling close.
-			float strafeRotation = transform.rotation.y + 30;
-			Quaternion rotation = transform.rotation;
-			rotation.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-			transform.rotation = rotation;
+			// Aims 30 degrees to starboard, and SmoothStep by the time step moves only a small
+			// fraction of that, giving a slow steady turn while circling close.
+			float strafeRotation = transform.eulerAngles.y + 30;
+			Vector3 rotation = transform.eulerAngles;
+			rotation.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			transform.eulerAngles = rotation;
 			
 			rigidbody.AddRelativeForce(Vector3.forward * 4);
 		}

@@ -41,6 +41,7 @@ public class EnemyShipFrigate : MonoBehaviour
 	public int Health;
 	
 	public GameObject Drop;
+	bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
 	
 	public void FixedUpdate()
 	{
@@ -88,7 +89,8 @@ public class EnemyShipFrigate : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.6f);
 		
-		Instantiate(Drop, transform.position, transform.rotation);
+		if (!dropped) Instantiate(Drop, transform.position, transform.rotation);
+		dropped = true;
 		Destroy(gameObject);
 	}
 	
@@ -145,10 +147,10 @@ public class EnemyShipFrigate : MonoBehaviour
 		{
 			// Uses 20 here, not 30 as on the other ships, so the frigate turns more gently while
 			// circling.
-			float strafeRotation = transform.rotation.y + 20;
-			Quaternion rotation = transform.rotation;
-			rotation.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-			transform.rotation = rotation;
+			float strafeRotation = transform.eulerAngles.y + 20;
+			Vector3 rotation = transform.eulerAngles;
+			rotation.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			transform.eulerAngles = rotation;
 			
 			rigidbody.AddRelativeForce(Vector3.forward * 3);
 		}

@@ -44,6 +44,7 @@ public class EnemyShipManOfWar : MonoBehaviour
 	public int Health;
 	
 	public GameObject Drop;
+	bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
 	
 	public void FixedUpdate()
 	{
@@ -86,7 +87,8 @@ public class EnemyShipManOfWar : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.6f);
 		
-		Instantiate(Drop, transform.position, transform.rotation);
+		if (!dropped) Instantiate(Drop, transform.position, transform.rotation);
+		dropped = true;
 		Destroy(gameObject);
 	}
 	
@@ -141,10 +143,10 @@ public class EnemyShipManOfWar : MonoBehaviour
 		
 		if (playerDist < 10)
 		{
-			float strafeRotation = transform.rotation.y + 30;
-			Quaternion rotation = transform.rotation;
-			rotation.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-			transform.rotation = rotation;
+			float strafeRotation = transform.eulerAngles.y + 30;
+			Vector3 rotation = transform.eulerAngles;
+			rotation.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			transform.eulerAngles = rotation;
 			
 			rigidbody.AddRelativeForce(Vector3.forward * 5);
 		}

@@ -40,6 +40,7 @@ public class EnemyShipScout : MonoBehaviour
     public int Health;
 
     public GameObject Drop;
+    bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
 
     public ParticleEmitter Wake;
 
@@ -88,7 +89,8 @@ public class EnemyShipScout : MonoBehaviour
         Wake.emit = false;
         yield return new WaitForSeconds(2.6f);
         // The pickup appears where the ship object was, 4 s in total after Die starts.
-        Instantiate(Drop, transform.position, transform.rotation);
+        if (!dropped) Instantiate(Drop, transform.position, transform.rotation);
+        dropped = true;
         Destroy(gameObject);
     }
 
@@ -98,7 +100,7 @@ public class EnemyShipScout : MonoBehaviour
     /// </summary>
     public virtual void FollowWaypoints()
     {
-        var waypointRotation = new Quaternion(); // Creates the quaternion for following waypoints.
+        var waypointRotation = Quaternion.identity; // Creates the quaternion for following waypoints.
         // The checks run in sequence and are not exclusive. Reaching one waypoint lets the next
         // block aim at the following waypoint on the same step.
         if (currentWaypoint == 1) {
@@ -147,10 +149,10 @@ public class EnemyShipScout : MonoBehaviour
             rigidbody.AddRelativeForce(Vector3.forward * 2);
         }
         if (playerDist < 10) {
-            // Adds 20 to the raw quaternion y component, not to an angle. SmoothStep with t =
-            // deltaTime moves only a tiny fraction of the way each step.
-            var strafeRotation = transform.rotation.y + 20;
-            transform.rotation = new Quaternion(transform.rotation.x, Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime), transform.rotation.z, transform.rotation.w);
+            // Adds 20 degrees to the heading. SmoothStep with t = deltaTime moves only a tiny
+            // fraction of the way each step.
+            var strafeRotation = transform.eulerAngles.y + 20;
+            transform.eulerAngles = new Vector3(transform.eulerAngles.x, Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime), transform.eulerAngles.z);
             rigidbody.AddRelativeForce(Vector3.forward * 2);
         }
         RaycastHit hit = new RaycastHit();

@@ -52,8 +52,8 @@ public class FloatingJoystick : MonoBehaviour
 						new Vector2(Wheel.pixelInset.x + 111, Wheel.pixelInset.y + 111)) / 80;
 					rotation = Quaternion.LookRotation(new Vector3(Wheel.pixelInset.x + 111, 0, Wheel.pixelInset.y + 111) - // The direction the Player will move
 						new Vector3(touch.position.x, 0, touch.position.y));// The direction the Player is facing
-					offset = Vector2.Distance(new Vector2(Wheel.pixelInset.x + 100, Wheel.pixelInset.y + 100), // The intensity of the Joystick
-						 new Vector2(Joy.pixelInset.x, Joy.pixelInset.y));
+					offset = Vector2.Distance(new Vector2(Wheel.pixelInset.x + 111, Wheel.pixelInset.y + 111), // The intensity of the Joystick
+						 new Vector2(Joy.pixelInset.x + 32, Joy.pixelInset.y + 32));
 				}
 			}
 		}

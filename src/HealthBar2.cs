@@ -94,7 +94,7 @@ public class HealthBar2 : MonoBehaviour
 
 			Seg2.texture = Seg; // Set Segment Texture
 			Seg3.texture = Seg; // Set Segment Texture
-			Seg4.texture = End; // Set Segment Texture
+			Seg4.texture = Seg; // Set Segment Texture
 			Seg5.texture = Seg; // Set Segment Texture
 			Seg6.texture = End; // Set Segment Texture
 		}

@@ -35,8 +35,8 @@ public class Menu : MonoBehaviour
 			// Only the first touch is read, so extra fingers cannot press menu items.
 			var singleTouch = Input.touches[0]; // Stores the first touch position 
 			
-			// MenuMode stays "Closed" while OpenMenu waits, so another tap on Pause during that
-			// time starts a second coroutine.
+			// OpenMenu sets MenuMode to "Opening" at once, so another tap on Pause while it waits
+			// starts no second coroutine.
 			if (MenuMode == "Closed" && singleTouch.phase == TouchPhase.Began && (Pause.HitTest(singleTouch.position))) // If Player Touches Pause while Menu is closed
 			{
 				StartCoroutine(OpenMenu()); // Slowly open the menu
@@ -87,6 +87,7 @@ public class Menu : MonoBehaviour
 	
 	public virtual IEnumerator OpenMenu () // Called when you want to open the menu
 	{
+		MenuMode = "Opening"; // Sets current menu state to opening
 		animation.Play("FadeIn"); // Plays the menu opening animation
 		Music.StartCoroutine(Music.Dim()); // Dims the Music slowly
 		// WaitForSeconds uses scaled time, so timeScale must still be 1 here. It is set to 0 only

@@ -8,7 +8,7 @@ public class Message : MonoBehaviour
 	public GUITexture Button; // The okay button
 	public bool Okay = false;
 	
-	public virtual void FixedUpdate() // Called every physics frame
+	public virtual void Update() // Called every frame, as the touches are
 	{
 
 		// Touches are ignored while the button is disabled, so a hidden dialog cannot be

@@ -25,6 +25,7 @@ public class PlayerCruiser : MonoBehaviour
 	public int Health = 0;
 	public HullCollision HullCollision;
 	public GameObject Sinker;
+	public bool Dying; // Set by Die, so a frame of several physics steps sinks the ship once
 	public int Ammo = 0;
 	public int Coins = 0;
 	public bool Animate = false;
@@ -63,8 +64,8 @@ public class PlayerCruiser : MonoBehaviour
 			{
 				Quaternion wantedDirection = Quaternion.LookRotation(move);
 				// Using the step time as the blend fraction turns only part of the way each step.
-				// At a 0.02 s fixed step that is 2% of the remaining angle.
-				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime);
+				// At a 0.02 s fixed step and turningSpeed 1 that is 2% of the remaining angle.
+				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime * turningSpeed);
 			}
 			// Below 0.4 the ship only turns. Joystick (0.5, 0.5) gives a distance of about 0.707,
 			// so at speed 5 the force is about 3.54.
@@ -87,12 +88,13 @@ public class PlayerCruiser : MonoBehaviour
 			}
 			// Health starts at 0, so it must be set above 0 in the inspector or the ship sinks on
 			// its first physics step.
-			if(Health < 1)
+			if(Health < 1 && !Dying)
 			Die();
 		}
 	}
 	public void Die()
 	{
+		Dying = true;
 		// The wreck is spawned from this ship's pose before the ship is destroyed.
 		Instantiate(Sinker,transform.position,transform.rotation);
 		GameObject.Find("PlayerSave").SendMessage("Load");

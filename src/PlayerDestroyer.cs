@@ -25,6 +25,7 @@ public class PlayerDestroyer : MonoBehaviour
 	public int Health = 0;
 	public HullCollision HullCollision;
 	public GameObject Sinker;
+	public bool Dying; // Set by Die, so a frame of several physics steps sinks the ship once
 	public int Ammo = 0;
 	public int Coins = 0;
 	public bool Animate = false;
@@ -62,9 +63,9 @@ public class PlayerDestroyer : MonoBehaviour
 			if(distance > 0 && moveJoystick.enabled)
 			{
 				Quaternion wantedDirection = Quaternion.LookRotation(move);
-				// This eases rather than snaps. The fraction is the step time, for example 0.02,
-				// so larger fixed steps turn faster.
-				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime);
+				// This eases rather than snaps. The fraction is the step time times turningSpeed,
+				// for example 0.02, so larger fixed steps turn faster.
+				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime * turningSpeed);
 			}
 			if(distance > 0.4f && moveJoystick.enabled)
 			rigidbody.AddRelativeForce(Vector3.forward * distance * speed);
@@ -85,12 +86,13 @@ public class PlayerDestroyer : MonoBehaviour
 			}
 			// This check follows the damage step so a hit that takes the last point sinks the ship
 			// at once.
-			if(Health < 1)
+			if(Health < 1 && !Dying)
 			Die();
 		}
 	}
 	public void Die()
 	{
+		Dying = true;
 		Instantiate(Sinker,transform.position,transform.rotation);
 		// The save object is found by name and told to reload. Destroying this object afterwards
 		// does not stop that message.

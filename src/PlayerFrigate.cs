@@ -25,6 +25,7 @@ public class PlayerFrigate : MonoBehaviour
 	public int Health = 0;
 	public HullCollision HullCollision;
 	public GameObject Sinker;
+	public bool Dying; // Set by Die, so a frame of several physics steps sinks the ship once
 	public int Ammo = 0;
 	public int Coins = 0;
 	public bool Animate = false;
@@ -64,7 +65,7 @@ public class PlayerFrigate : MonoBehaviour
 			if(distance > 0 && moveJoystick.enabled)
 			{
 				Quaternion wantedDirection = Quaternion.LookRotation(move);
-				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime);
+				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime * turningSpeed);
 			}
 			// The force is in local space along the bow, so the ship always pushes where it points
 			// and not where the stick points.
@@ -84,12 +85,13 @@ public class PlayerFrigate : MonoBehaviour
 				Health --;
 				HullCollision.hit = false;
 			}
-			if(Health < 1)
+			if(Health < 1 && !Dying)
 			Die();
 		}
 	}
 	public void Die()
 	{
+		Dying = true;
 		Instantiate(Sinker,transform.position,transform.rotation);
 		GameObject.Find("PlayerSave").SendMessage("Load");
 		Destroy(gameObject);

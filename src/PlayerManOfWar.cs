@@ -25,6 +25,7 @@ public class PlayerManOfWar : MonoBehaviour
 	public int Health = 0;
 	public HullCollision HullCollision;
 	public GameObject Sinker;
+	public bool Dying; // Set by Die, so a frame of several physics steps sinks the ship once
 	public int Ammo = 0;
 	public int Coins = 0;
 	public bool Animate = false;
@@ -62,9 +63,8 @@ public class PlayerManOfWar : MonoBehaviour
 			if(distance > 0 && moveJoystick.enabled)
 			{
 				Quaternion wantedDirection = Quaternion.LookRotation(move);
-				// The turn uses the raw step time as the blend fraction, so turningSpeed is not
-				// applied.
-				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime);
+				// The turn uses the step time times turningSpeed as the blend fraction.
+				transform.rotation = Quaternion.Slerp(transform.rotation,wantedDirection,Time.deltaTime * turningSpeed);
 			}
 			// Thrust scales with how far the stick is pushed. At full deflection of 1 the force
 			// equals speed, which is 5 by default.
@@ -83,7 +83,7 @@ public class PlayerManOfWar : MonoBehaviour
 				Health --;
 				HullCollision.hit = false;
 			}
-			if(Health < 1)
+			if(Health < 1 && !Dying)
 			Die();
 		}
 	}
@@ -92,6 +92,7 @@ public class PlayerManOfWar : MonoBehaviour
 	/// </summary>
 	public void Die()
 	{
+		Dying = true;
 		Instantiate(Sinker,transform.position,transform.rotation);
 		GameObject.Find("PlayerSave").SendMessage("Load");
 		Destroy(gameObject);

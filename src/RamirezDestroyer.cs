@@ -121,11 +121,11 @@ public class RamirezDestroyer : MonoBehaviour {
 	rigidbody.AddRelativeForce(Vector3.forward*4);
 	}	
 	if (playerDist < 10){
-	// Works on the raw quaternion y component, not an angle in degrees.
-	var strafeRotation = transform.rotation.y + 30;
-	Quaternion strafe = transform.rotation;
-	strafe.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-	transform.rotation = strafe;
+	// Works on the heading, in degrees.
+	var strafeRotation = transform.eulerAngles.y + 30;
+	Vector3 strafe = transform.eulerAngles;
+	strafe.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+	transform.eulerAngles = strafe;
 	rigidbody.AddRelativeForce(Vector3.forward*4);
 	}
 	RaycastHit hit;

@@ -84,11 +84,11 @@ public class RamirezFrigate : MonoBehaviour {
 	rigidbody.AddRelativeForce(Vector3.forward*3);
 	}	
 	if(playerDist<10){
-	// Turns aside by 20 on the raw quaternion y, less than the destroyer's 30.
-	var strafeRotation = transform.rotation.y + 20;
-	Quaternion strafe = transform.rotation;
-	strafe.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-	transform.rotation = strafe;
+	// Turns aside by 20 degrees, less than the destroyer's 30.
+	var strafeRotation = transform.eulerAngles.y + 20;
+	Vector3 strafe = transform.eulerAngles;
+	strafe.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+	transform.eulerAngles = strafe;
 	rigidbody.AddRelativeForce(Vector3.forward*3);
 	}
 	RaycastHit hit;

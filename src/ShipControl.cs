@@ -47,7 +47,7 @@ public class ShipControl : MonoBehaviour
 		
 		else
 		{
-			rigidbody.isKinematic = false;
+			rigidbody.isKinematic = Dying; // Die keeps the body kinematic while it sinks the ship
 			
 			// The stick is turned through the camera pivot so "up" means away from the camera; y
 			// is then zeroed so the ship only yaws, and normalizing keeps turn direction
@@ -63,9 +63,9 @@ public class ShipControl : MonoBehaviour
 			if(len > 0 && moveJoystick.enabled == true)
 			{
 				var targetRotation = Quaternion.LookRotation(dir);
-				// Using deltaTime as the Slerp factor eases the heading a fraction of the
-				// remaining angle each step; turningSpeed does not enter into it.
-				transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime);
+				// Using deltaTime times turningSpeed as the Slerp factor eases the heading a
+				// fraction of the remaining angle each step.
+				transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * turningSpeed);
 			}
 			
 			// Below 0.4 of stick travel the ship turns in place without thrust; above it, force

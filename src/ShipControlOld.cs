@@ -28,6 +28,7 @@ public class ShipControlOld : MonoBehaviour
 	public int Health;
 	public HullCollision HullCollision;
 	public GameObject Sinker;
+	public bool Dying; // Set by Die, so a frame of several physics steps sinks the ship once
 	public int Ammo;
 	public int Coins;
 	
@@ -70,7 +71,7 @@ public class ShipControlOld : MonoBehaviour
 			if(len > 0 && moveJoystick.enabled == true)
 			{	
 				var targetRotation = Quaternion.LookRotation(dir);
-				transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime);
+				transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * turningSpeed);
 			}
 
 			if(len > 0.4f && moveJoystick.enabled == true)
@@ -92,9 +93,9 @@ public class ShipControlOld : MonoBehaviour
 				Health--;
 				this.HullCollision.hit = false;
 			}
-			// Nothing guards against repeat calls here; Destroy takes effect at frame end, so Die
-			// runs once per FixedUpdate in which Health is below 1.
-			if(this.Health < 1)
+			// Destroy takes effect at frame end, so Dying keeps the later physics steps of the
+			// same frame from running Die again.
+			if(this.Health < 1 && !Dying)
 				Die();
 		}
 	}
@@ -104,6 +105,7 @@ public class ShipControlOld : MonoBehaviour
 	/// </summary>
 	public void Die()
 	{
+		Dying = true;
 		Instantiate(this.Sinker, transform.position, transform.rotation);
 		GameObject.Find("PlayerSave").SendMessage("Load");
 		Destroy(this.gameObject);

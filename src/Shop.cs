@@ -22,7 +22,7 @@ public class Shop : MonoBehaviour{
 	
 	public bool FromMap = false;
 	
-	public void FixedUpdate () {
+	public void Update () {
 	
 		if(ShopButton.Hit && Mode == "Open"){
 			

@@ -31,9 +31,9 @@ public class ShopTrigger : MonoBehaviour{
 	}
 	
 	public void OnTriggerEnter (Collider theCollision){
-		// Only Player-tagged colliders open the shop. FromMap stays false, so closing returns to
-		// the world.
-		if (theCollision.gameObject.tag == "Player") 
+		// Only Player-tagged colliders open the shop, and only while it is closed. FromMap stays
+		// false, so closing returns to the world.
+		if (theCollision.gameObject.tag == "Player" && Store.Mode == "Closed") 
 		
 		Store.StartCoroutine(Store.OpenShop());
 		}

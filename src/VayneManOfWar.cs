@@ -37,12 +37,11 @@ public class VayneManOfWar : MonoBehaviour {
 	float dist = 0;
 	if (player != null)
 	dist = Vector3.Distance(transform.position, player.transform.position);
-	// Health of exactly 45 matches neither branch, so the ship stops both patrolling and
-	// attacking.
+	// At 45 or less, with the player within 40, the ship attacks.
 	if(Health > 45 || player == null){
 	FollowWaypoints();
 	}
-	else if(dist < 40 && Health < 45){
+	else if(dist < 40 && Health <= 45){
 	// A new AttackPlayer coroutine starts each physics step while in range; reloading gates the
 	// firing.
 	StartCoroutine(AttackPlayer());
@@ -84,10 +83,10 @@ public class VayneManOfWar : MonoBehaviour {
 	rigidbody.AddRelativeForce(Vector3.forward*5);
 	}	
 	if(playerDist<14){
-	var strafeRotation = transform.rotation.y + 30;
-	Quaternion strafe = transform.rotation;
-	strafe.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-	transform.rotation = strafe;
+	var strafeRotation = transform.eulerAngles.y + 30;
+	Vector3 strafe = transform.eulerAngles;
+	strafe.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+	transform.eulerAngles = strafe;
 	rigidbody.AddRelativeForce(Vector3.forward*5);
 	}
 	RaycastHit hit;

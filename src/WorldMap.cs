@@ -31,7 +31,7 @@ public class WorldMap : MonoBehaviour {
 	
 	/// <summary>
 	/// The culling mask switches back only after the one-second wait, once the GUI fade-in has had
-	/// time to play.
+	/// time to play, unless the map was opened again meanwhile.
 	/// </summary>
 	public virtual IEnumerator ToWorld () {
 	
@@ -40,7 +40,7 @@ public class WorldMap : MonoBehaviour {
 	MapMode = false;
 	Gui.Play("GuiFadeIn");
 	yield return new WaitForSeconds(1);
-	Camera.main.cullingMask = WorldLayers;
+	if (!MapMode) Camera.main.cullingMask = WorldLayers;
 	
 	}
 }

@@ -49,12 +49,13 @@ namespace UnityEngine
 
         internal static void LoadAdditive(string name) { levels.Find(l => l.Key == name).Value(); }
 
-        public static void Frame()
+        /// <summary>Plays one frame of that many fixed steps: a slow frame runs several, a fast one none.</summary>
+        public static void Frame(int steps = 1)
         {
-            now += Time.deltaTime;
+            now += Time.deltaTime * steps;
             frame++;
             Pass("Start");
-            if (Time.timeScale > 0)
+            for (int i = 0; i < steps && Time.timeScale > 0; i++)
             {
                 Pass("FixedUpdate");
                 Physics.Step(Time.fixedDeltaTime);

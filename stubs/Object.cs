@@ -155,6 +155,7 @@ namespace UnityEngine
             set { local = up_ == null ? value.Normalized() : Quaternion.Inverse(up_.rotation) * value.Normalized(); }
         }
 
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return local.eulerAngles; } set { local = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }

@@ -53,11 +53,11 @@ public abstract class Play
         }
     }
 
-    /// <summary>Holds one finger for a frame in each given phase, moving it as it goes.</summary>
-    protected static void Touch(float x, float y, TouchPhase phase, float dx = 0, float dy = 0)
+    /// <summary>Holds one finger for a frame of that many physics steps, moving it as it goes.</summary>
+    protected static void Touch(float x, float y, TouchPhase phase, float dx = 0, float dy = 0, int steps = 1)
     {
         Input.touches = new[] { new Touch { position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase } };
-        Engine.Frame();
+        Engine.Frame(steps);
         Input.touches = new Touch[0];
     }
 

@@ -73,7 +73,10 @@ public class QuestTests : Play
         Assert.Equal("GuiDisable", q.Hud.animation.played);
         Okay();
         Assert.Equal("Intro", q.animation.played);
-        Confirm(q.WelcomeMsg);
+        // A tap in a frame that runs no physics step still confirms a message.
+        Until(() => Opened(q.WelcomeMsg), 40);
+        Touch(Level.OkayX * Screen.width, Level.OkayY * Screen.height, TouchPhase.Began, steps: 0);
+        Frames(1);
         Assert.True(q.Joystick.enabled);
         Assert.False(Player.Animate);
         Assert.Equal("MessageOpen", q.NavMsg.played);

@@ -86,6 +86,13 @@ public class SailingTests : Play
         Tap(Find<GUITexture>("FireRight"));
         Assert.Equal(12, cannons.Ammo);
         Seconds(1);
+        // A finger that begins on the wheel in the same frame, later in the list, does not cancel a fire.
+        Input.touches = new[] { new Touch { position = Centre(Find<GUITexture>("FireForward")), phase = TouchPhase.Began },
+            new Touch { fingerId = 1, position = new Vector2(200, 200), phase = TouchPhase.Began } };
+        Frames(1);
+        Input.touches = new Touch[0];
+        Assert.Equal(10, cannons.Ammo);
+        Seconds(1);
         cannons.Ammo = 0;
         Tap(Find<GUITexture>("FireForward"));
         Assert.Equal(0, cannons.Ammo);
@@ -191,6 +198,8 @@ public class SailingTests : Play
 
             type.GetField("Health").SetValue(ship, 0);
             int drops = Count("AmmoPickup(Clone)");
+            // A slow frame of three physics steps starts three sinkings; still one drop comes of them.
+            Engine.Frame(3);
             Seconds(1);
             Assert.True(((GameObject)get("Ship")).transform.position.y < 0);
             Seconds(1);
@@ -245,13 +254,13 @@ public class SailingTests : Play
         Assert.Equal(1, vayne.currentWaypoint);
         Assert.True(Vector3.Dot(vayne.transform.forward, (vayne.Waypoint1.position - vayne.transform.position).normalized) > 0.5f);
         vayne.Health = 45;
-        Vector3 still = vayne.transform.position;
-        vayne.rigidbody.velocity = Vector3.zero;
-        Frames(5);
-        Assert.Equal(still, vayne.transform.position);
-        vayne.Health = 40;
         Frames(100);
         Assert.True(Vector3.Dot(vayne.transform.forward, (Player.transform.position - vayne.transform.position).normalized) > 0.5f);
+        // Within 14 the ship turns to starboard from any heading, by degrees.
+        vayne.transform.rotation = Quaternion.Euler(0, 200, 0);
+        Player.transform.position = vayne.transform.position - vayne.transform.forward * 8;
+        Frames(20);
+        Assert.InRange(vayne.transform.rotation.eulerAngles.y, 200.1f, 202);
 
         ramirez.escape = true;
         Until(() => !ramirez, 20);

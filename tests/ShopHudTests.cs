@@ -162,6 +162,18 @@ public class ShopHudTests : Play
         Tap(menu.Back);
         Assert.Equal("Open", menu.MenuMode);
         Assert.Same(menu.MenuTex, menu.guiTexture.texture);
+        Tap(menu.Resume);
+        // A second tap on Pause while the menu opens starts nothing that outlives its closing.
+        Tap(menu.Pause);
+        Tap(menu.Pause);
+        Seconds(0.6f);
+        Tap(menu.Pause);
+        Seconds(1);
+        Assert.Equal("Closed", menu.MenuMode);
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Find<MiniMap>("Map").enabled);
+        Tap(menu.Pause);
+        Seconds(0.6f);
         Tap(menu.Exit);
         Assert.True(Engine.quit);
     }
@@ -229,6 +241,11 @@ public class ShopHudTests : Play
         Store.Coins = 50;
         Frames(1);
         Assert.Equal(coins.NegColor.g, coins.guiText.material.color.g);
+        // A total off the increment's steps is still reached.
+        Store.Coins = 55;
+        Frames(5);
+        Assert.Equal("55g", coins.guiText.text);
+        Assert.Equal(coins.NormColor.b, coins.guiText.material.color.b);
         Player.Health = 50;
         Frames(1);
         Assert.Equal(Color.green.g, bar.Bar2.color.g);
@@ -266,6 +283,7 @@ public class ShopHudTests : Play
             var segments = new[] { bar.Seg2, bar.Seg3, bar.Seg4, bar.Seg5, bar.Seg6 };
             Assert.Equal(i + 1, segments.Count(s => s.enabled));
             Assert.Same(bar.End, segments[i].texture);
+            Assert.All(segments.Take(i), s => Assert.Same(bar.Seg, s.texture));
         }
         Player.MaxHealth = 120;
         Frames(1);
@@ -454,7 +472,8 @@ public class ShopHudTests : Play
 
             set("Health", 0);
             int ships = Engine.Objects.Count(g => g.tag == "Player");
-            Frames(1);
+            // A slow frame of two physics steps sinks it once.
+            Engine.Frame(2);
             Assert.False(ship);
             Assert.Equal(ships + 1, Engine.Objects.Count(g => g.tag == "Player"));
             var sinker = GameObject.Find("Sinker(Clone)");
