@@ -9,7 +9,7 @@ public class AmmoCount : MonoBehaviour {
 	void Update () {
 	// The first frame only looks up the player; the text updates from the next frame.
 	if (player == null)
-	player = GameObject.FindWithTag("Player").GetComponent(typeof(Cannons)) as Cannons;
+	player = GameObject.FindWithTag("Player").GetComponent<Cannons>();
 	else
 	guiText.text = player.Ammo.ToString();
 	}

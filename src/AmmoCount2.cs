@@ -11,7 +11,7 @@ public class AmmoCount2 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	if (player == null)
-	player = GameObject.FindWithTag("Player").GetComponent(typeof(Cannons)) as Cannons;
+	player = GameObject.FindWithTag("Player").GetComponent<Cannons>();
 	else
 	guiText.text = player.Ammo.ToString()+"/"+player.MaxAmmo.ToString();
 	// Integer division takes 40 steps, e.g. Ammo 15 of 30 gives 15*40/30 = 20; full ammo gives 40,

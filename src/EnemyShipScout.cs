@@ -51,23 +51,23 @@ public class EnemyShipScout : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        if (player == (GameObject)null) {
+        if (player == null) {
 			player = GameObject.FindWithTag("Player");
 		}
         float num = 0;
         if (Health > 0){
-        if (player != (GameObject)null) {
+        if (player != null) {
 			num = Vector3.Distance(transform.position, player.transform.position);
 		}
         // With no player found, num stays 0, so the null test is what sends the ship back to
         // patrol instead of attacking.
-        if ((double) num > 30.0 ||player == (GameObject)null) {
+        if (num > 30 ||player == null) {
 			FollowWaypoints();
 		}
         else {
 			// The branch above already took every case above 30, and 30 itself falls through to
 			// here, so this return only stops the attack at exactly 30.
-			if ((double)num >= 30.0) {
+			if (num >= 30) {
 				return;
 			}
 			// A new AttackPlayer coroutine starts on every physics step while in range. The
@@ -105,28 +105,28 @@ public class EnemyShipScout : MonoBehaviour
         // block aim at the following waypoint on the same step.
         if (currentWaypoint == 1) {
 			waypointRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
-			if ((double) Vector3.Distance(transform.position, Waypoint1.position) < 5.0) {
+			if (Vector3.Distance(transform.position, Waypoint1.position) < 5) {
 				currentWaypoint = 2;
 			}
 		}
 
         if (currentWaypoint == 2) {
 			waypointRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
-			if ((double) Vector3.Distance(transform.position, Waypoint2.position) < 5.0) {
+			if (Vector3.Distance(transform.position, Waypoint2.position) < 5) {
 				currentWaypoint = 3;
 			}
 		}
 
         if (currentWaypoint == 3) {
 			waypointRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
-			if ((double) Vector3.Distance(transform.position, Waypoint3.position) < 5.0) {
+			if (Vector3.Distance(transform.position, Waypoint3.position) < 5) {
 				currentWaypoint = 4;
 			}
 		}
 
         if (currentWaypoint == 4) {
 			waypointRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
-			if ((double) Vector3.Distance(transform.position, Waypoint4.position) < 5.0) {
+			if (Vector3.Distance(transform.position, Waypoint4.position) < 5) {
 				currentWaypoint = 1;
 			}
 		}

@@ -28,14 +28,14 @@ public class FortHalfAlt : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        if (player == (GameObject)null) {
+        if (player == null) {
 			player = GameObject.FindWithTag("Player");
 		}
         float num = 0.0f;
-        if (player != (GameObject)null) {
+        if (player != null) {
 			num = Vector3.Distance(transform.position, player.transform.position);
 		}
-        if ((double) num >= 30.0 || Reloading || player == (GameObject)null) {
+        if (num >= 30 || Reloading || player == null) {
 			return;
 		}
         StartCoroutine_Auto(FireCannons());

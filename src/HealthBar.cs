@@ -11,7 +11,7 @@ public class HealthBar : MonoBehaviour
 		if (player == null) // If Player is not assigned
 		{
 			// Looks up the object tagged "Player" until a ShipControl is found.
-			player = (ShipControl) GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl)); // Assign Player From "Player" tag
+			player = GameObject.FindWithTag("Player").GetComponent<ShipControl>(); // Assign Player From "Player" tag
 		}
 		else
 		{

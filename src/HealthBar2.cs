@@ -27,7 +27,7 @@ public class HealthBar2 : MonoBehaviour
 		
 		if (Player == null) // If Player is not assigned
 		{
-			Player = (ShipControl) GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl)); // Assign Player Data
+			Player = GameObject.FindWithTag("Player").GetComponent<ShipControl>(); // Assign Player Data
 		}
 		
 		// The segment markers shown depend on exact MaxHealth values. Any other value leaves the

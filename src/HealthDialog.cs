@@ -20,8 +20,8 @@ public class HealthDialog : MonoBehaviour
 		// again whenever it has been destroyed.
 		if(Player == null)
 		{
-			Player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
-			PlayerCannons = (Cannons)GameObject.FindWithTag("Player").GetComponent(typeof(Cannons));
+			Player = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
+			PlayerCannons = GameObject.FindWithTag("Player").GetComponent<Cannons>();
 		}
 		
 		HealthText.text = Player.Health.ToString() + "/" + Player.MaxHealth.ToString();

@@ -12,7 +12,7 @@ public class Kraken : UnityEngine.MonoBehaviour {
 
     // Use this for initialization
     public virtual void Start() {
-        CameraShake = (UnityEngine.Animation)UnityEngine.GameObject.Find("Camera").GetComponent(typeof(UnityEngine.Animation));
+        CameraShake = UnityEngine.GameObject.Find("Camera").GetComponent<UnityEngine.Animation>();
     }
 
     // Update is called once per frame

@@ -26,7 +26,7 @@ public class MapCam : MonoBehaviour
 		else
 		{
 			// This searches by tag every physics step and needs a "Player"-tagged object to exist.
-			var Player = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+			var Player = GameObject.FindWithTag("Player").transform;
 			var pos = transform.position;
 			pos.x = Player.position.x;
 			pos.z = Player.position.z;

@@ -30,11 +30,11 @@ public class Quest0 : MonoBehaviour
 	{
 		// References are looked up by scene name at start, so renaming Joystick, CameraPivot, Map,
 		// GUI or Music objects breaks this quest with a null reference.
-		Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-		Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-		Map = (MiniMap)GameObject.Find("Map").GetComponent(typeof(MiniMap));
-		Hud = (Gui)GameObject.Find("GUI").GetComponent(typeof(Gui));
-		Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		Hud = GameObject.Find("GUI").GetComponent<Gui>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
 
 		if (PlayerPrefs.GetString("Quest0") == string.Empty)
 		{
@@ -43,10 +43,8 @@ public class Quest0 : MonoBehaviour
 			Hud.Disable();
 			Joystick.Disable();
 			Cam.target = CamTarget;
-			(
-				(ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl))
-				).AnimationTarget = PlayerAnim;
-			((ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl))).Animate = true;
+			GameObject.FindWithTag("Player").GetComponent<ShipControl>().AnimationTarget = PlayerAnim;
+			GameObject.FindWithTag("Player").GetComponent<ShipControl>().Animate = true;
 			OceanSound.Play();
 			animation.Play("PreIntro");
 
@@ -60,7 +58,7 @@ public class Quest0 : MonoBehaviour
 			// Waits the clip length so the camera switches to the player only after the intro
 			// animation ends.
 			yield return new WaitForSeconds(animation["Intro"].length);
-			Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			Hud.FadeIn();
 			WelcomeMsg.Open();
 			
@@ -69,7 +67,7 @@ public class Quest0 : MonoBehaviour
 			
 			NavMsg.Play("MessageOpen");
 			Joystick.enabled = true;
-			((ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl))).Animate = false;
+			GameObject.FindWithTag("Player").GetComponent<ShipControl>().Animate = false;
 			while (!NavArea.exit)
 				yield return null;
 			
@@ -87,7 +85,7 @@ public class Quest0 : MonoBehaviour
 			while (!QuestTrigger.enter)
 				yield return null;
 
-			Cam.target = (Transform)GameObject.Find("SavePoint1").GetComponent(typeof(Transform));
+			Cam.target = GameObject.Find("SavePoint1").transform;
 			Joystick.Disable();
 			SaveMsg.Open();
 
@@ -95,7 +93,7 @@ public class Quest0 : MonoBehaviour
 				yield return null;
 
 			yield return new WaitForSeconds(1);
-			Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			yield return new WaitForSeconds(1);
 			SanPedroMsg.Open();
 			

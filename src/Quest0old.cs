@@ -131,7 +131,7 @@ public class Quest0old : MonoBehaviour
 		while (!lighthouse0.hit)
 			yield return null;
 
-		FollowCam.target = (Transform)GameObject.Find("Startpoint").GetComponent(typeof(Transform));
+		FollowCam.target = GameObject.Find("Startpoint").transform;
 		Joystick.Disable();
 		SaveTut.Open();
 		
@@ -140,7 +140,7 @@ public class Quest0old : MonoBehaviour
 
 		yield return new WaitForSeconds(1);
 		// Looks up the ship by its spawned clone name, so the player object must keep that name.
-		FollowCam.target = (Transform)GameObject.Find("PlayerShip(Clone)").GetComponent(typeof(Transform));
+		FollowCam.target = GameObject.Find("PlayerShip(Clone)").transform;
 		yield return new WaitForSeconds(1);
 		SanPedro.Open();
 

@@ -42,12 +42,12 @@ public class Quest1 : MonoBehaviour
     /// </summary>
     public IEnumerator Start()
     {
-        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-        Cam = (ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
-        Lighthouse = (SphereCollider) GameObject.Find("SavePoint2").GetComponent(typeof(SphereCollider));
-        SanPedroGate = (Gate) GameObject.Find("SanPedroGate").GetComponent(typeof(Gate));
-        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
+        Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+        Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+        Map = GameObject.Find("Map").GetComponent<MiniMap>();
+        Lighthouse = GameObject.Find("SavePoint2").GetComponent<SphereCollider>();
+        SanPedroGate = GameObject.Find("SanPedroGate").GetComponent<Gate>();
+        Music = GameObject.Find("Music").GetComponent<MusicMan>();
         // Polled every frame, so setting the pref from anywhere starts the mission. An existing
         // "Comp" value keeps this object waiting forever.
         while (PlayerPrefs.GetString("Quest1") != "Active")
@@ -82,7 +82,7 @@ public class Quest1 : MonoBehaviour
         {
             yield return null;
         };
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         yield return new WaitForSeconds(1);
         CombatMsg.Open();
         while (!CombatMsg.Okay)
@@ -107,7 +107,7 @@ public class Quest1 : MonoBehaviour
         Ramirez.escape = true;
         Music.StartCoroutine_Auto(Music.Silence());
         yield return new WaitForSeconds(3);
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         yield return new WaitForSeconds(1);
         ReturnMsg.Open();
         while (!ReturnMsg.Okay)

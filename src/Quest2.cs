@@ -42,14 +42,14 @@ public class Quest2 : MonoBehaviour
     public GameObject Quest3;
     public IEnumerator Start()
     {
-        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-        Cam = (ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
-        SanPedroGate = (Gate) GameObject.Find("SanPedroGate").GetComponent(typeof(Gate));
-        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
-        Store = (Shop) GameObject.Find("Shop").GetComponent(typeof(Shop));
-        ShopMarker = (ShopTrigger) GameObject.Find("ShopTrigger").GetComponent(typeof(ShopTrigger));
-        ShopIcon = (ShopIconDisable) GameObject.Find("ShopIcon").GetComponent(typeof(ShopIconDisable));
+        Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+        Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+        Map = GameObject.Find("Map").GetComponent<MiniMap>();
+        SanPedroGate = GameObject.Find("SanPedroGate").GetComponent<Gate>();
+        Music = GameObject.Find("Music").GetComponent<MusicMan>();
+        Store = GameObject.Find("Shop").GetComponent<Shop>();
+        ShopMarker = GameObject.Find("ShopTrigger").GetComponent<ShopTrigger>();
+        ShopIcon = GameObject.Find("ShopIcon").GetComponent<ShopIconDisable>();
         // This loop is the only gate, so a save that already holds "Active" resumes straight into
         // this mission.
         while (PlayerPrefs.GetString("Quest2") != "Active")
@@ -80,7 +80,7 @@ public class Quest2 : MonoBehaviour
         {
             yield return null;
         };
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
         Map.Objective = new Vector3(-22, 11, 71);
         // Waits for the player to sail back out through the gate before the map hint appears.
@@ -122,7 +122,7 @@ public class Quest2 : MonoBehaviour
         Cam.target = Cargoship;
         SuppliesSpeech.Play("SpeechBubble");
         yield return new WaitForSeconds(2);
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
         Music.StartCoroutine_Auto(Music.PlayBattle());
         // Both escorts must reach zero or less. Whichever survives keeps the battle, and the
@@ -140,7 +140,7 @@ public class Quest2 : MonoBehaviour
         ReturnSpeech.Play("SpeechBubble");
         yield return new WaitForSeconds(3);
         animation.Play("Return");
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
         Map.Objective = new Vector3(106, 11, -61);
         // The completion trigger only arms here, so reaching port earlier never ends the mission.
@@ -173,7 +173,7 @@ public class Quest2 : MonoBehaviour
             yield return null;
         };
         ShopIcon.Enable();
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         // As in Quest1, the prefs are saved before the next mission spawns so its unlock loop
         // passes on its first frame.
         PlayerPrefs.SetString("Quest2", "Comp");

@@ -39,14 +39,14 @@ public class Quest3 : MonoBehaviour
 
 	IEnumerator Start()
 	{
-		Joystick = (FloatingJoystick)(GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)));
-		Cam = (ShipCamera)(GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)));
-		Map = (MiniMap)(GameObject.Find("Map").GetComponent(typeof(MiniMap)));
-		CatanGate = (Gate)(GameObject.Find("CatanGate").GetComponent(typeof(Gate)));
-		Music = (MusicMan)(GameObject.Find("Music").GetComponent(typeof(MusicMan)));
-		Treasure = (TreasureSpawner)(GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner)));
-		Icon = (QuestIcon)(GameObject.Find("QuestIconCatan").GetComponent(typeof(QuestIcon)));
-		Store = (Shop)(GameObject.Find("Shop").GetComponent(typeof(Shop)));
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		CatanGate = GameObject.Find("CatanGate").GetComponent<Gate>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Treasure = GameObject.Find("Treasures").GetComponent<TreasureSpawner>();
+		Icon = GameObject.Find("QuestIconCatan").GetComponent<QuestIcon>();
+		Store = GameObject.Find("Shop").GetComponent<Shop>();
 
 		// Idles until an earlier quest sets "Quest3" to "Active" or "Active2"; any other value,
 		// including an empty one, keeps this object waiting.
@@ -73,7 +73,7 @@ public class Quest3 : MonoBehaviour
 			while(QuestMsg.Okay==false)
 				yield return null;
 
-			Cam.target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			Joystick.enabled = true;
 			// Saved before the route starts, so quitting mid-battle resumes from the waypoint
 			// instead of the intro.
@@ -118,7 +118,7 @@ public class Quest3 : MonoBehaviour
 			// camera shows the completion trigger.
 			CatanGate.StartCoroutine(CatanGate.Close());
 			yield return new WaitForSeconds(2);
-			EscapeBubble.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			EscapeBubble.Target = GameObject.FindWithTag("Player").transform;
 			EscapeSpeech.Play("SpeechBubble");
 			yield return new WaitForSeconds(4);
 
@@ -130,7 +130,7 @@ public class Quest3 : MonoBehaviour
 			QuestCompTrigger.enabled = true;
 			yield return new WaitForSeconds(2);
 
-			Cam.target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			Joystick.enabled = true;
 
 			while(QuestCompTrigger.enter == false)

@@ -40,16 +40,16 @@ public class Quest3Replay : MonoBehaviour
 
 	IEnumerator Start()
 	{
-		Joystick = (FloatingJoystick)(GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)));
-		Cam = (ShipCamera)(GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)));
-		Map = (MiniMap)(GameObject.Find("Map").GetComponent(typeof(MiniMap)));
-		CatanGate = (Gate)(GameObject.Find("CatanGate").GetComponent(typeof(Gate)));
-		Music = (MusicMan)(GameObject.Find("Music").GetComponent(typeof(MusicMan)));
-		Treasure = (TreasureSpawner)(GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner)));
-		Icon = (QuestIcon)(GameObject.Find("QuestIconCatan").GetComponent(typeof(QuestIcon)));
-		Store = (Shop)(GameObject.Find("Shop").GetComponent(typeof(Shop)));
-		Player = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
-		PlayerStats = GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl)) as ShipControl;
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		CatanGate = GameObject.Find("CatanGate").GetComponent<Gate>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Treasure = GameObject.Find("Treasures").GetComponent<TreasureSpawner>();
+		Icon = GameObject.Find("QuestIconCatan").GetComponent<QuestIcon>();
+		Store = GameObject.Find("Shop").GetComponent<Shop>();
+		Player = GameObject.FindWithTag("Player").transform;
+		PlayerStats = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
 		
 		// The player is moved straight to the battle area, skipping the intro and waypoint.
 		Player.position = new Vector3(-150,2.1f,-240);
@@ -85,7 +85,7 @@ public class Quest3Replay : MonoBehaviour
 			
 			CatanGate.StartCoroutine(CatanGate.Close());
 			yield return new WaitForSeconds(2);
-			EscapeBubble.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			EscapeBubble.Target = GameObject.FindWithTag("Player").transform;
 			EscapeSpeech.Play("SpeechBubble");
 			yield return new WaitForSeconds(4);
 			
@@ -96,7 +96,7 @@ public class Quest3Replay : MonoBehaviour
 			QuestCompTrigger.enabled = true;
 			yield return new WaitForSeconds(2);
 			
-			Cam.target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			
 			while(QuestCompTrigger.enter == false)
 				yield return null;

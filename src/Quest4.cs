@@ -27,12 +27,12 @@ public class Quest4 : MonoBehaviour {
 	
 	public IEnumerator Start () {
 
-		Joystick = GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)) as FloatingJoystick;
-		Cam = GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)) as ShipCamera;
-		Map = GameObject.Find("Map").GetComponent(typeof(MiniMap)) as MiniMap;
-		QuestGate = GameObject.Find("TikenharuGate").GetComponent(typeof(Gate)) as Gate;
-		Music = GameObject.Find("Music").GetComponent(typeof(MusicMan)) as MusicMan;
-		Icon = GameObject.Find("QuestIconTikenharu").GetComponent(typeof(QuestIcon)) as QuestIcon;
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		QuestGate = GameObject.Find("TikenharuGate").GetComponent<Gate>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Icon = GameObject.Find("QuestIconTikenharu").GetComponent<QuestIcon>();
 		
 		if (PlayerPrefs.GetString("Quest4")=="Active") {
 			// This wait can never spin, because the enclosing check already saw "Active".
@@ -55,7 +55,7 @@ public class Quest4 : MonoBehaviour {
 			while (!QuestMsg.Okay)
 				yield return null;
 			
-			Cam.target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			Joystick.enabled = true;
 			// Saving "Active2" here lets the next block run right away in this same pass.
 			PlayerPrefs.SetString("Quest4","Active2");
@@ -75,10 +75,10 @@ public class Quest4 : MonoBehaviour {
 			while (!EventTrigger.enter)
 				yield return null;
 			
-			WhyAttackSpeech.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			WhyAttackSpeech.Target = GameObject.FindWithTag("Player").transform;
 			WhyAttackSpeech.Speak();
 			yield return new WaitForSeconds(3.5f);
-			InvestigateSpeech.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+			InvestigateSpeech.Target = GameObject.FindWithTag("Player").transform;
 			InvestigateSpeech.Speak();
 			
 			// Completion waits only on LastShip's health reaching zero or below, not on other

@@ -27,14 +27,14 @@ public class Quest4Replay : MonoBehaviour {
 	
 	public IEnumerator Start () {
 
-		Joystick = GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)) as FloatingJoystick;
-		Cam = GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)) as ShipCamera;
-		Map = GameObject.Find("Map").GetComponent(typeof(MiniMap)) as MiniMap;
-		QuestGate = GameObject.Find("TikenharuGate").GetComponent(typeof(Gate)) as Gate;
-		Music = GameObject.Find("Music").GetComponent(typeof(MusicMan)) as MusicMan;
-		Icon = GameObject.Find("QuestIconTikenharu").GetComponent(typeof(QuestIcon)) as QuestIcon;
-		Player = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
-		PlayerStats = GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl)) as ShipControl;
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		QuestGate = GameObject.Find("TikenharuGate").GetComponent<Gate>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Icon = GameObject.Find("QuestIconTikenharu").GetComponent<QuestIcon>();
+		Player = GameObject.FindWithTag("Player").transform;
+		PlayerStats = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
 		
 		// Places the ship near the start trigger so the replay begins at the battle.
 		Player.position = new Vector3(244,2.1f,-242);
@@ -52,10 +52,10 @@ public class Quest4Replay : MonoBehaviour {
 		while (!EventTrigger.enter)
 			yield return null;
 		
-		WhyAttackSpeech.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+		WhyAttackSpeech.Target = GameObject.FindWithTag("Player").transform;
 		WhyAttackSpeech.Speak();
 		yield return new WaitForSeconds(3.5f);
-		InvestigateSpeech.Target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+		InvestigateSpeech.Target = GameObject.FindWithTag("Player").transform;
 		InvestigateSpeech.Speak();
 		
 		while (LastShip.Health>0)

@@ -23,13 +23,13 @@ public class Quest5 : MonoBehaviour {
 	
 	public IEnumerator Start () {
 
-		Joystick = GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)) as FloatingJoystick;
-		Cam = GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)) as ShipCamera;
-		Map = GameObject.Find("Map").GetComponent(typeof(MiniMap)) as MiniMap;
-		Music = GameObject.Find("Music").GetComponent(typeof(MusicMan)) as MusicMan;
-		Treasure = GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner)) as TreasureSpawner;
-		Icon = GameObject.Find("QuestIconKraken").GetComponent(typeof(QuestIcon)) as QuestIcon;
-		Store = GameObject.Find("Shop").GetComponent(typeof(Shop)) as Shop;
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Treasure = GameObject.Find("Treasures").GetComponent<TreasureSpawner>();
+		Icon = GameObject.Find("QuestIconKraken").GetComponent<QuestIcon>();
+		Store = GameObject.Find("Shop").GetComponent<Shop>();
 		
 		while (PlayerPrefs.GetString("Quest5")!="Active")
 			yield return null;
@@ -54,7 +54,7 @@ public class Quest5 : MonoBehaviour {
 		yield return new WaitForSeconds(2);
 		QuestCompTrigger.enabled = true;
 		yield return new WaitForSeconds(1);
-		Cam.target = GameObject.FindWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+		Cam.target = GameObject.FindWithTag("Player").transform;
 		
 		while (!QuestCompTrigger.enter)
 			yield return null;

@@ -40,15 +40,15 @@ public class Quest5Replay : MonoBehaviour
 
 	public virtual new IEnumerator Start()
 	{
-		Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-		Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-		Map = (MiniMap)GameObject.Find("Map").GetComponent(typeof(MiniMap));
-		Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
-		Treasure = (TreasureSpawner)GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner));
-		Icon = (QuestIcon)GameObject.Find("QuestIconKraken").GetComponent(typeof(QuestIcon));
-		Store = (Shop)GameObject.Find("Shop").GetComponent(typeof(Shop));
-		Player = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
-		PlayerStats = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+		Map = GameObject.Find("Map").GetComponent<MiniMap>();
+		Music = GameObject.Find("Music").GetComponent<MusicMan>();
+		Treasure = GameObject.Find("Treasures").GetComponent<TreasureSpawner>();
+		Icon = GameObject.Find("QuestIconKraken").GetComponent<QuestIcon>();
+		Store = GameObject.Find("Shop").GetComponent<Shop>();
+		Player = GameObject.FindWithTag("Player").transform;
+		PlayerStats = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
 		Player.position = new Vector3(530f, 2.1f, -300f);
 		QuestTrigger.enabled = true;
 		Map.ChallengeActive = true;
@@ -70,7 +70,7 @@ public class Quest5Replay : MonoBehaviour
 		QuestCompTrigger.enabled = true;
 		yield return new WaitForSeconds(1f);
 		// The camera shows the finish point for 3 seconds, then returns to the player.
-		Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+		Cam.target = GameObject.FindWithTag("Player").transform;
 		while (!QuestCompTrigger.enter)
 		{
 			yield return null;

@@ -91,7 +91,7 @@ public class Quest6 : MonoBehaviour {
 					yield return new WaitForSeconds(3);
 					VayneShip.enabled = true;
 					yield return new WaitForSeconds(6);
-					Cam.target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+					Cam.target = GameObject.FindWithTag("Player").transform;
 					Music.StartCoroutine(Music.PlayBackground());
 					Joystick.enabled = true;
 				}
@@ -103,8 +103,8 @@ public class Quest6 : MonoBehaviour {
 			WhatSpeech.Play();
 			yield return new WaitForSeconds(3);
 			
-			Cam.target = GameObject.FindWithTag("Player").GetComponent<Transform>();
-			WellBubble.Target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+			Cam.target = GameObject.FindWithTag("Player").transform;
+			WellBubble.Target = GameObject.FindWithTag("Player").transform;
 			WellSpeech.Play();
 			yield return new WaitForSeconds(2);
 			
@@ -134,7 +134,7 @@ public class Quest6 : MonoBehaviour {
 			}
 			
 			Map.enabled = true;
-			KrakenBubble.Target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+			KrakenBubble.Target = GameObject.FindWithTag("Player").transform;
 			KrakenSpeech.Play();
 			yield return new WaitForSeconds(4);
 			
@@ -155,7 +155,7 @@ public class Quest6 : MonoBehaviour {
 			yield return new WaitForSeconds(2);
 			QuestMsg.Open();
 			while(!QuestMsg.Okay) yield return null;
-			Cam.target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			Joystick.enabled = true;
 			// Saving "Active2" only now means the second part below starts in the same run without
 			// a reload.
@@ -180,7 +180,7 @@ public class Quest6 : MonoBehaviour {
 			QuestGate.StartCoroutine(QuestGate.Close());
 			yield return new WaitForSeconds(2);
 			
-			EscapeBubble.Target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+			EscapeBubble.Target = GameObject.FindWithTag("Player").transform;
 			EscapeSpeech.Play("SpeechBubble");
 			yield return new WaitForSeconds(4);
 			Music.StartCoroutine(Music.PlayBackground());
@@ -191,7 +191,7 @@ public class Quest6 : MonoBehaviour {
 			QuestCompTrigger.enabled = true;
 			yield return new WaitForSeconds(2);
 			
-			Cam.target = GameObject.FindWithTag("Player").GetComponent<Transform>();
+			Cam.target = GameObject.FindWithTag("Player").transform;
 			
 			while(!QuestCompTrigger.enter) yield return null;
 			

@@ -76,17 +76,17 @@ public class Quest6Replay : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Start()
     {
-        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-        Cam = (ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
-        QuestGate = (Gate) GameObject.Find("TeraGate").GetComponent(typeof(Gate));
-        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
-        Treasure = (TreasureSpawner) GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner));
-        Icon = (QuestIcon) GameObject.Find("QuestIconTerasia").GetComponent(typeof(QuestIcon));
-        Store = (Shop) GameObject.Find("Shop").GetComponent(typeof(Shop));
+        Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+        Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+        Map = GameObject.Find("Map").GetComponent<MiniMap>();
+        QuestGate = GameObject.Find("TeraGate").GetComponent<Gate>();
+        Music = GameObject.Find("Music").GetComponent<MusicMan>();
+        Treasure = GameObject.Find("Treasures").GetComponent<TreasureSpawner>();
+        Icon = GameObject.Find("QuestIconTerasia").GetComponent<QuestIcon>();
+        Store = GameObject.Find("Shop").GetComponent<Shop>();
 
-        Player = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
-        PlayerStats = (ShipControl) GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+        Player = GameObject.FindWithTag("Player").transform;
+        PlayerStats = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
 
         // The player is moved to the replay start before the gate closes, so the ship begins
         // inside the closed area.
@@ -137,7 +137,7 @@ public class Quest6Replay : MonoBehaviour
 
         yield return new WaitForSeconds(2);
 
-        EscapeBubble.Target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        EscapeBubble.Target = GameObject.FindWithTag("Player").transform;
         EscapeSpeech.Play("SpeechBubble");
 
         yield return new WaitForSeconds(4);
@@ -153,7 +153,7 @@ public class Quest6Replay : MonoBehaviour
 
         yield return new WaitForSeconds(2);
 
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
 
         while (!QuestCompTrigger.enter)
         {

@@ -42,11 +42,11 @@ public class QuestDefault : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-        Cam = (ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
-        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
-        QuestGate = (Gate) GameObject.Find("Gate").GetComponent(typeof(Gate));
-        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
+        Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+        Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
+        Map = GameObject.Find("Map").GetComponent<MiniMap>();
+        QuestGate = GameObject.Find("Gate").GetComponent<Gate>();
+        Music = GameObject.Find("Music").GetComponent<MusicMan>();
 
         // Polls every frame so this object can sit in the scene before its quest is reached.
         while (PlayerPrefs.GetString("CurrentQuest") != "Quest4")
@@ -79,7 +79,7 @@ public class QuestDefault : MonoBehaviour
             yield return null;
         }
 
-        Cam.target = (Transform) GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
 
         Map.Objective = new Vector3(-187, 11, -208);

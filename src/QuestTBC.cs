@@ -28,11 +28,11 @@ public class QuestTBC : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        Joystick = (FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-        Map = (MiniMap) GameObject.Find("Map").GetComponent(typeof(MiniMap));
-        Music = (MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan));
+        Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+        Map = GameObject.Find("Map").GetComponent<MiniMap>();
+        Music = GameObject.Find("Music").GetComponent<MusicMan>();
 
-        QuestMarker = (MeshRenderer) GameObject.Find("ObjectiveMarker").GetComponent(typeof(MeshRenderer));
+        QuestMarker = GameObject.Find("ObjectiveMarker").GetComponent<MeshRenderer>();
 
         QuestTrigger.enabled = true;
         Map.Objective = new Vector3(-298, 11, -285);

@@ -273,8 +273,8 @@ public class SaveLoad : MonoBehaviour
     /// </summary>
     public virtual void Saveinfo()
     {
-        Player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
-        PlayerCannons = (Cannons)GameObject.FindWithTag("Player").GetComponent(typeof(Cannons));
+        Player = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
+        PlayerCannons = GameObject.FindWithTag("Player").GetComponent<Cannons>();
         PlayerPrefs.SetInt("Health", Player.Health);
         PlayerPrefs.SetInt("Ammo", PlayerCannons.Ammo);
         PlayerPrefs.SetInt("Coins", Store.Coins);
@@ -287,8 +287,8 @@ public class SaveLoad : MonoBehaviour
     {
         // Waits one frame so the ship created in Load is present before it is looked up.
         yield return null;
-        Player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
-        PlayerCannons = (Cannons)GameObject.FindWithTag("Player").GetComponent(typeof(Cannons));
+        Player = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
+        PlayerCannons = GameObject.FindWithTag("Player").GetComponent<Cannons>();
         Player.Health = PlayerPrefs.GetInt("Health");
         PlayerCannons.Ammo = PlayerPrefs.GetInt("Ammo");
         Store.Coins = PlayerPrefs.GetInt("Coins");

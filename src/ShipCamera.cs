@@ -39,7 +39,7 @@ public class ShipCamera : MonoBehaviour
     public virtual System.Collections.IEnumerator FindPlayer()
     {
         yield return new WaitForSeconds(2);
-        if (target == null) target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        if (target == null) target = GameObject.FindWithTag("Player").transform;
     }
 
     public virtual void Main()

@@ -26,13 +26,13 @@ public class ShipControl : MonoBehaviour
 	
 	void Start()
 	{
-		moveJoystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-		cameraTransform = (Transform)GameObject.Find("CameraPivot").GetComponent(typeof(Transform));
-		Forward = (Button)GameObject.Find("FireForward").GetComponent(typeof(Button));
-		Right = (Button)GameObject.Find("FireRight").GetComponent(typeof(Button));
-		Left = (Button)GameObject.Find("FireLeft").GetComponent(typeof(Button));
-		Store = (Shop)GameObject.Find("Shop").GetComponent(typeof(Shop));
-		MsgTicker = (Ticker)GameObject.Find("Ticker").GetComponent(typeof(Ticker));
+		moveJoystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		cameraTransform = GameObject.Find("CameraPivot").transform;
+		Forward = GameObject.Find("FireForward").GetComponent<Button>();
+		Right = GameObject.Find("FireRight").GetComponent<Button>();
+		Left = GameObject.Find("FireLeft").GetComponent<Button>();
+		Store = GameObject.Find("Shop").GetComponent<Shop>();
+		MsgTicker = GameObject.Find("Ticker").GetComponent<Ticker>();
 	}
 	
 	void FixedUpdate()

@@ -37,11 +37,11 @@ public class ShipControlOld : MonoBehaviour
 	
 	void Start()
 	{
-		moveJoystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
-		cameraTransform = (Transform)GameObject.Find("CameraPivot").GetComponent(typeof(Transform));
-		Forward = (Button)GameObject.Find("FireForward").GetComponent(typeof(Button));
-		Right = (Button)GameObject.Find("FireRight").GetComponent(typeof(Button));
-		Left = (Button)GameObject.Find("FireLeft").GetComponent(typeof(Button));
+		moveJoystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
+		cameraTransform = GameObject.Find("CameraPivot").transform;
+		Forward = GameObject.Find("FireForward").GetComponent<Button>();
+		Right = GameObject.Find("FireRight").GetComponent<Button>();
+		Left = GameObject.Find("FireLeft").GetComponent<Button>();
 	}
 	
 	void FixedUpdate()

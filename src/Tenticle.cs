@@ -18,7 +18,7 @@ public class Tenticle : MonoBehaviour {
 		if(Player == null){
 		// Throws if no object carries the Player tag.
 		Player = GameObject.FindWithTag("Player").transform;
-		PlayerShip = GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl)) as ShipControl;
+		PlayerShip = GameObject.FindWithTag("Player").GetComponent<ShipControl>();
 		}
 		transform.rotation = Quaternion.LookRotation(Player.position - transform.position);
 	}

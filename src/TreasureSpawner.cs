@@ -54,70 +54,70 @@ public class TreasureSpawner : MonoBehaviour
         GameObject Clone;
         // Chest must carry a Treasure component, or the cast below fails.
         Clone = (GameObject)Instantiate(Chest, TreasureLoc1.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure1";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure1";
     }
 
     public virtual void Spawn2()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc2.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure2";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure2";
     }
 
     public virtual void Spawn3()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc3.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure3";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure3";
     }
 
     public virtual void Spawn4()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc4.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure4";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure4";
     }
 
     public virtual void Spawn5()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc5.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure5";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure5";
     }
 
     public virtual void Spawn6()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc6.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure6";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure6";
     }
 
     public virtual void Spawn7()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc7.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure7";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure7";
     }
 
     public virtual void Spawn8()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc8.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure8";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure8";
     }
 
     public virtual void Spawn9()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc9.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure9";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure9";
     }
 
     public virtual void Spawn10()
     {
         GameObject Clone;
         Clone = (GameObject)Instantiate(Chest, TreasureLoc10.position, Quaternion.identity);
-        ((Treasure)Clone.GetComponent(typeof(Treasure))).SaveString = "Treasure10";
+        Clone.GetComponent<Treasure>().SaveString = "Treasure10";
     }
 
     public virtual void Main()

@@ -28,7 +28,7 @@ public class WaterRenderQueue : MonoBehaviour
     {
         // With applyToChildren set, only the direct children are changed; this object's own
         // material is then left as it is.
-        if (!(bool)renderer || !(bool)renderer.sharedMaterial || applyToChildren)
+        if (!renderer || !renderer.sharedMaterial || applyToChildren)
             if (applyToChildren)
             {
                 System.Collections.IEnumerator iterator_4 = UnityRuntimeServices.GetEnumerator(transform);

@@ -36,7 +36,7 @@ public class WorldMap : MonoBehaviour {
 	public virtual IEnumerator ToWorld () {
 	
 	MapButton.Hit = false;
-	Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+	Cam.target = GameObject.FindWithTag("Player").transform;
 	MapMode = false;
 	Gui.Play("GuiFadeIn");
 	yield return new WaitForSeconds(1);
