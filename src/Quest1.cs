@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Runs in edit mode so that the render queue can be seen while editing the scene.
@@ -31,13 +29,10 @@ public class WaterRenderQueue : MonoBehaviour
         if (!renderer || !renderer.sharedMaterial || applyToChildren)
             if (applyToChildren)
             {
-                System.Collections.IEnumerator iterator_4 = UnityRuntimeServices.GetEnumerator(transform);
-                while (iterator_4.MoveNext())
+                foreach (Transform item in transform)
                 {
-                    Transform item = (Transform)RuntimeServices.Coerce(iterator_4.Current, typeof(Transform));
                     // Every direct child must have a renderer with a material, or this throws.
                     item.renderer.sharedMaterial.renderQueue = queue;
-                    UnityRuntimeServices.Update(iterator_4, item);
                 }
             }
             else
