@@ -72,9 +72,9 @@ public class EnemyShipScout : MonoBehaviour
 			}
 			// A new AttackPlayer coroutine starts on every physics step while in range. The
 			// reloading flag is what keeps overlapping coroutines from firing extra volleys.
-			StartCoroutine_Auto(AttackPlayer());
+			StartCoroutine(AttackPlayer());
 		}
-        } else {StartCoroutine_Auto(Die());}
+        } else {StartCoroutine(Die());}
     }
 
     public virtual IEnumerator Die()

@@ -44,7 +44,7 @@ public class FortAlt : MonoBehaviour
         if (num >= 30 || Reloading || player == null) {
 			return;
 		}
-        StartCoroutine_Auto(FireCannons());
+        StartCoroutine(FireCannons());
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class FortHalfAlt : MonoBehaviour
         if (num >= 30 || Reloading || player == null) {
 			return;
 		}
-        StartCoroutine_Auto(FireCannons());
+        StartCoroutine(FireCannons());
     }
 
     /// <summary>

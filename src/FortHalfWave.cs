@@ -35,7 +35,7 @@ public class FortHalfWave : MonoBehaviour
         if (num >= 30 || Reloading || player == null) {
 			return;
 		}
-        StartCoroutine_Auto(FireCannons());
+        StartCoroutine(FireCannons());
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class FortQuad : MonoBehaviour
         if (num >= 30 || Reloading || player == null) {
 			return;
 		}
-        StartCoroutine_Auto(FireCannons());
+        StartCoroutine(FireCannons());
     }
 
     /// <summary>

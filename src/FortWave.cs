@@ -43,7 +43,7 @@ public class FortWave : MonoBehaviour
         if (num >= 30 || Reloading || player == null) {
 			return;
 		}
-        StartCoroutine_Auto(FireCannons());
+        StartCoroutine(FireCannons());
     }
 
     /// <summary>

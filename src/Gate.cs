@@ -14,8 +14,8 @@ public virtual void Update (){
 	// padBool is always true, so the second check amounts to Opened being true.
 	bool padBool = true;
 	
-	if ( Input.GetKeyDown("space") && Opened == false ) StartCoroutine_Auto(Open());
-	if (Input.GetKeyDown("space") && Opened == padBool ) StartCoroutine_Auto(Close());
+	if ( Input.GetKeyDown("space") && Opened == false ) StartCoroutine(Open());
+	if (Input.GetKeyDown("space") && Opened == padBool ) StartCoroutine(Close());
 	
 }
 public virtual IEnumerator Open (){

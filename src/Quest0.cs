@@ -53,7 +53,7 @@ public class Quest0 : MonoBehaviour
 			while (!StartButton.Hit)
 				yield return null;
 
-			Music.StartCoroutine_Auto(Music.PlayIntro());
+			Music.StartCoroutine(Music.PlayIntro());
 			animation.Play("Intro");
 			// Waits the clip length so the camera switches to the player only after the intro
 			// animation ends.

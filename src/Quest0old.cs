@@ -90,7 +90,7 @@ public class Quest0old : MonoBehaviour
 
 		if (OkayButton.Hit == flag)
 		{
-			StartCoroutine_Auto(Intro());
+			StartCoroutine(Intro());
 			OkayButton.Hit = false;
 			OkayButton.enabled = false;
 		}
@@ -99,7 +99,7 @@ public class Quest0old : MonoBehaviour
 		// effect.
 		if (NavArea.exit && MinimapTutStart)
 		{
-			StartCoroutine_Auto(MinimapTutorial());
+			StartCoroutine(MinimapTutorial());
 			MinimapTutStart = false;
 		}
 	}
@@ -202,7 +202,7 @@ public class Quest0old : MonoBehaviour
 
 		// MessageOkayButton.Hit is not cleared here; GotoLighthouse starts right away and fades
 		// the message out.
-		StartCoroutine_Auto(GotoLighthouse());
+		StartCoroutine(GotoLighthouse());
 		MessageOkayButton.enabled = false;
 	}
 

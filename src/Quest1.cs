@@ -53,7 +53,7 @@ public class Quest1 : MonoBehaviour
         {
             yield return null;
         };
-        SanPedroGate.StartCoroutine_Auto(SanPedroGate.Close());
+        SanPedroGate.StartCoroutine(SanPedroGate.Close());
         // Disabled so the lighthouse save point cannot record progress in the middle of the
         // mission. It is restored after the fight.
         Lighthouse.enabled = false;
@@ -63,7 +63,7 @@ public class Quest1 : MonoBehaviour
         {
             yield return null;
         };
-        Music.StartCoroutine_Auto(Music.PlayEncounter());
+        Music.StartCoroutine(Music.PlayEncounter());
         Joystick.Disable();
         Cam.target = RamirezTrans;
         yield return new WaitForSeconds(1);
@@ -88,7 +88,7 @@ public class Quest1 : MonoBehaviour
         {
             yield return null;
         };
-        Music.StartCoroutine_Auto(Music.PlayBattle());
+        Music.StartCoroutine(Music.PlayBattle());
         Ramirez.enabled = true;
         Joystick.enabled = true;
         // The fight ends when health drops to 10 or less, not at zero, so Ramirez survives to
@@ -104,7 +104,7 @@ public class Quest1 : MonoBehaviour
         yield return new WaitForSeconds(1);
         EscapeSpeech.Play("SpeechBubble");
         Ramirez.escape = true;
-        Music.StartCoroutine_Auto(Music.Silence());
+        Music.StartCoroutine(Music.Silence());
         yield return new WaitForSeconds(3);
         Cam.target = GameObject.FindWithTag("Player").transform;
         yield return new WaitForSeconds(1);
@@ -114,9 +114,9 @@ public class Quest1 : MonoBehaviour
             yield return null;
         };
         Joystick.enabled = true;
-        Music.StartCoroutine_Auto(Music.PlayBackground());
+        Music.StartCoroutine(Music.PlayBackground());
         Lighthouse.enabled = true;
-        SanPedroGate.StartCoroutine_Auto(SanPedroGate.Open());
+        SanPedroGate.StartCoroutine(SanPedroGate.Open());
         // Both prefs are written before the next mission is spawned. Quest2 checks "Quest2" ==
         // "Active" in its own Start loop.
         PlayerPrefs.SetString("Quest1", "Comp");

@@ -57,14 +57,14 @@ public class Quest2 : MonoBehaviour
         };
         // The gate starts closed and only opens once the player reaches GateTrigger. Entering it
         // is what lets the player reach SanPedroTrigger.
-        SanPedroGate.StartCoroutine_Auto(SanPedroGate.Close());
+        SanPedroGate.StartCoroutine(SanPedroGate.Close());
         SanPedroTrigger.enabled = true;
         Map.Objective = new Vector3(106, 11, -61);
         while (!GateTrigger.enter)
         {
             yield return null;
         };
-        SanPedroGate.StartCoroutine_Auto(SanPedroGate.Open());
+        SanPedroGate.StartCoroutine(SanPedroGate.Open());
         while (!SanPedroTrigger.enter)
         {
             yield return null;
@@ -113,7 +113,7 @@ public class Quest2 : MonoBehaviour
         Joystick.Disable();
         animation.Play("Encounter");
         yield return new WaitForSeconds(4);
-        Music.StartCoroutine_Auto(Music.PlayEncounter());
+        Music.StartCoroutine(Music.PlayEncounter());
         Cam.target = Enemyship;
         yield return new WaitForSeconds(1);
         HandoverSpeech.Play("SpeechBubble");
@@ -123,7 +123,7 @@ public class Quest2 : MonoBehaviour
         yield return new WaitForSeconds(2);
         Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
-        Music.StartCoroutine_Auto(Music.PlayBattle());
+        Music.StartCoroutine(Music.PlayBattle());
         // Both escorts must reach zero or less. Whichever survives keeps the battle, and the
         // mission, going.
         while (Enemy1.Health > 0 || Enemy2.Health > 0)
@@ -132,7 +132,7 @@ public class Quest2 : MonoBehaviour
         };
         // The pause lets destruction effects play before the music and camera switch back.
         yield return new WaitForSeconds(4);
-        Music.StartCoroutine_Auto(Music.PlayBackground());
+        Music.StartCoroutine(Music.PlayBackground());
         Joystick.Disable();
         Cam.target = Cargoship;
         yield return new WaitForSeconds(1);
@@ -164,7 +164,7 @@ public class Quest2 : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // The half-second waits let the camera settle on the shop before the marker opens and the
         // message appears.
-        ShopMarker.StartCoroutine_Auto(ShopMarker.Open());
+        ShopMarker.StartCoroutine(ShopMarker.Open());
         yield return new WaitForSeconds(0.5f);
         ShopMsg.Open();
         while (!ShopMsg.Okay)

@@ -25,7 +25,7 @@ public class Ticker : MonoBehaviour {
 	Color start = guiText.material.color;
 	start.a = 0;
 	guiText.material.color = start;
-	StartCoroutine_Auto(Move());
+	StartCoroutine(Move());
 	 
 	
 	 while (guiText.material.color.a < 1) {

@@ -16,7 +16,7 @@ public class WorldMap : MonoBehaviour {
 	
 	if (MapButton.Hit && !MapMode) ToMap();
 	// Both checks read Hit. ToMap clears Hit first, so only one branch runs per press.
-	if (MapButton.Hit && MapMode) StartCoroutine_Auto(ToWorld());
+	if (MapButton.Hit && MapMode) StartCoroutine(ToWorld());
 	}
 	
 	public virtual void ToMap () {

@@ -47,7 +47,7 @@ public class Checkpoint : MonoBehaviour {
 		if ((theCollision.gameObject).tag == "Player" && PlayerPrefs.GetInt("Location") != CheckpointNum ) { 
 		
 		hit = true;
-		MsgTicker.StartCoroutine_Auto(MsgTicker.Message("Game Saved",Color.yellow));
+		MsgTicker.StartCoroutine(MsgTicker.Message("Game Saved",Color.yellow));
 		
 		Fire.position = transform.position + transform.up * 7;
 		

@@ -94,7 +94,6 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.Run(this, routine); }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.Run(this, routine); }
         public Coroutine StartCoroutine(string methodName, object value) { return Engine.Call(this, methodName, value); }
         public static void print(object message) { Debug.Log(message); }
     }
