@@ -17,9 +17,9 @@ public class AreaTrigger : MonoBehaviour
         if (theCollision.gameObject.tag == "Player")
         {
             enter = true;
-            // Yielding the type, not an instance, only delays the reset by a frame; readers must
-            // poll at least that often or they miss the flag.
-            yield return typeof(WaitForFixedUpdate);
+            // The reset comes a frame later; readers must poll at least that often or they miss
+            // the flag.
+            yield return null;
             enter = false;
         }
     }
@@ -30,7 +30,7 @@ public class AreaTrigger : MonoBehaviour
         if (theCollision.gameObject.tag == "Player")
         {
             exit = true;
-            yield return typeof(WaitForFixedUpdate);
+            yield return null;
             exit = false;
         }
     }

@@ -19,7 +19,7 @@ public class EnemyAreaTrigger : MonoBehaviour
         if (theCollision.gameObject.name == "EnemyShip")
         {
             enter = true;
-            yield return typeof(WaitForFixedUpdate);
+            yield return null;
             enter = false;
         }
     }
@@ -30,7 +30,7 @@ public class EnemyAreaTrigger : MonoBehaviour
         if (theCollision.gameObject.name == "EnemyShip")
         {
             exit = true;
-            yield return typeof(WaitForFixedUpdate);
+            yield return null;
             exit = false;
         }
     }

@@ -28,9 +28,8 @@ public class Message : MonoBehaviour
 	public virtual IEnumerator Hit() // Called when the button is pressed
 	{
 		Okay = true; // Set button to hit
-		// Yielding a Type object is not a recognised instruction, so this resumes on the next
-		// frame.
-		yield return typeof(WaitForFixedUpdate);
+		// Okay stays true for one frame.
+		yield return null;
 		Okay = false; // Set button to off
 		Close(); // Close the menu
 	}

@@ -21,11 +21,10 @@ public class MusicMan : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator PlayIntro ()
 	{
-		// Yielding a Type is not a WaitForFixedUpdate instance, so Unity resumes next frame; e.g.
-		// FadeSpeed 0.05 empties volume 1 in about 20 frames.
-		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		// One step a frame; e.g. FadeSpeed 0.05 empties volume 1 in about 20 frames.
+		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return null;}
 		
 		// Volume is reset because an earlier fade may have left this source at 0.
 		Intro.volume = 1f;
@@ -35,9 +34,9 @@ public class MusicMan : MonoBehaviour
 	
 	public virtual IEnumerator PlayBackground ()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return null;}
 		
 		Background.volume = 1f;
 		CurrentMusic = "Background";
@@ -46,9 +45,9 @@ public class MusicMan : MonoBehaviour
 
 	public virtual IEnumerator PlayEncounter ()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return null;}
 
 		Encounter.volume = 1f;
 		CurrentMusic = "Encounter";
@@ -57,9 +56,9 @@ public class MusicMan : MonoBehaviour
 	
 	public virtual IEnumerator PlayBattle ()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return null;}
 		
 		// Battle starts at half volume, unlike the other tracks, so a later UnDim raises it to 1.
 		Battle.volume = 0.5f;
@@ -73,10 +72,10 @@ public class MusicMan : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Silence()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume > 0) {Intro.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Background") while (Background.volume > 0) {Background.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume > 0) {Encounter.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume > 0) {Battle.volume -= FadeSpeed; yield return null;}
 	}
 	
 	/// <summary>
@@ -84,10 +83,10 @@ public class MusicMan : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Dim ()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume > 0.2f) {Intro.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Background") while (Background.volume > 0.2f) {Background.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume > 0.2f) {Encounter.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume > 0.2f) {Battle.volume -= FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume > 0.2f) {Intro.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Background") while (Background.volume > 0.2f) {Background.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume > 0.2f) {Encounter.volume -= FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume > 0.2f) {Battle.volume -= FadeSpeed; yield return null;}
 	}
 	
 	/// <summary>
@@ -96,10 +95,10 @@ public class MusicMan : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator UnDim ()
 	{
-		if (CurrentMusic == "Intro") while (Intro.volume < 1) {Intro.volume += FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Background") while (Background.volume < 1) {Background.volume += FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Encounter") while (Encounter.volume < 1) {Encounter.volume += FadeSpeed; yield return typeof(WaitForFixedUpdate);}
-		if (CurrentMusic == "Battle") while (Battle.volume < 1) {Battle.volume += FadeSpeed; yield return typeof(WaitForFixedUpdate);}
+		if (CurrentMusic == "Intro") while (Intro.volume < 1) {Intro.volume += FadeSpeed; yield return null;}
+		if (CurrentMusic == "Background") while (Background.volume < 1) {Background.volume += FadeSpeed; yield return null;}
+		if (CurrentMusic == "Encounter") while (Encounter.volume < 1) {Encounter.volume += FadeSpeed; yield return null;}
+		if (CurrentMusic == "Battle") while (Battle.volume < 1) {Battle.volume += FadeSpeed; yield return null;}
 	}
 
 	public virtual void QuestComplete ()

@@ -53,7 +53,7 @@ public class Quest0old : MonoBehaviour
 				color = Fade.color;
 				color.a = num;
 				Fade.color = color;
-				yield return typeof(WaitForFixedUpdate);
+				yield return null;
 			}
 			Fade.enabled = false;
 
@@ -64,7 +64,7 @@ public class Quest0old : MonoBehaviour
 				Color color2 = Text.material.color;
 				color2.a = num;
 				Text.material.color = color2;
-				yield return typeof(WaitForFixedUpdate);
+				yield return null;
 			}
 			Okay.enabled = true;
 
@@ -74,7 +74,7 @@ public class Quest0old : MonoBehaviour
 				color = Okay.color;
 				color.a = num;
 				Okay.color = color;
-				yield return typeof(WaitForFixedUpdate);
+				yield return null;
 			}
 			OkayButton.enabled = true;
 		}
@@ -119,7 +119,7 @@ public class Quest0old : MonoBehaviour
 			Color color2 = MessageOkay.color;
 			color2.a = num;
 			MessageOkay.color = color2;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 
 		Joystick.enabled = true;
@@ -165,7 +165,7 @@ public class Quest0old : MonoBehaviour
 			NavTut.transform.localScale = NavTut.transform.localScale
 			                              - new Vector3(0.008f, 0.008f, 0);
 
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		NavTut.guiTexture.enabled = false;
 		yield return new WaitForSeconds(2);
@@ -183,7 +183,7 @@ public class Quest0old : MonoBehaviour
 			MapTut.transform.localScale = MapTut.transform.localScale
 			                              + new Vector3(0.008f, 0.008f, 0);
 
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		MessageOkay.enabled = true;
 
@@ -193,7 +193,7 @@ public class Quest0old : MonoBehaviour
 			Color color = MessageOkay.color;
 			color.a = num;
 			MessageOkay.color = color;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		MessageOkayButton.enabled = true;
 
@@ -217,7 +217,7 @@ public class Quest0old : MonoBehaviour
 			Color color = Okay.color;
 			color.a = num;
 			Okay.color = color;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		Okay.enabled = false;
 		yield return new WaitForSeconds(1);
@@ -227,7 +227,7 @@ public class Quest0old : MonoBehaviour
 		while (OceanSound.volume > 0)
 		{
 			OceanSound.volume = OceanSound.volume - 0.01f;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		yield return new WaitForSeconds(3);
 
@@ -241,7 +241,7 @@ public class Quest0old : MonoBehaviour
 				Player.rigidbody.AddRelativeForce(Vector3.forward * 4);
 			}
 
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 
 		// Control and follow camera are turned on only after the scripted sail so player input
@@ -267,7 +267,7 @@ public class Quest0old : MonoBehaviour
 			Color color2 = MessageOkay.color;
 			color2.a = num;
 			MessageOkay.color = color2;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 
 		MessageOkayButton.enabled = true;
@@ -288,7 +288,7 @@ public class Quest0old : MonoBehaviour
 			Color color2 = MessageOkay.color;
 			color2.a = num;
 			MessageOkay.color = color2;
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		Welcome.guiTexture.enabled = false;
 		MessageOkay.enabled = false;
@@ -304,7 +304,7 @@ public class Quest0old : MonoBehaviour
 			NavTut.transform.localScale = NavTut.transform.localScale
 			                              + new Vector3(0.008f, 0.008f, 0);
 
-			yield return typeof(WaitForFixedUpdate);
+			yield return null;
 		}
 		Joystick.enabled = true;
 		MinimapTutStart = true;

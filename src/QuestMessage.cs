@@ -27,9 +27,7 @@ public class QuestMessage : MonoBehaviour
 	public virtual IEnumerator Hit() // Called when the button is pressed
 	{
 		Okay = true; // Set button to hit
-		// Yielding a Type object is not a recognised instruction, so this resumes on the next
-		// frame.
-		yield return typeof(WaitForFixedUpdate);
+		yield return null;
 		Okay = false; // Set button to off
 		// Okay is cleared before Close, so readers see it true for only that single frame.
 		Close(); // Close the menu

@@ -42,7 +42,7 @@ public class QuestTrigger : MonoBehaviour
         {
             this.enter = true;
  
-            yield return typeof(WaitForFixedUpdate);
+            yield return null;
 
             this.enter = false;
             animation.Play("QuestTriggerClose");
