@@ -69,22 +69,22 @@ public class AztecFrigate : MonoBehaviour
     {
         var yShipPos = default(float);
         var targetPos = default(Vector3);
-        var golpe = default(float);
-        var golpe1 = default(float);
+        var tiltX = default(float);
+        var tiltY = default(float);
         yShipPos = this.Ship.transform.position.y - 0.02f;
         targetPos = this.Ship.transform.position;
         targetPos.y = yShipPos;
         this.Ship.transform.position = targetPos;
-        golpe = this.Ship.transform.rotation.x + 0.004f;
-        var blow = default(Quaternion);
-        blow = this.Ship.transform.rotation;
-        blow.x = golpe;
-        this.Ship.transform.rotation = blow;
-        golpe1 = this.Ship.transform.rotation.y + 0.004f;
-        var plug = default(Quaternion);
-        plug = this.Ship.transform.rotation;
-        plug.y = golpe1;
-        this.Ship.transform.rotation = plug;
+        tiltX = this.Ship.transform.rotation.x + 0.004f;
+        var tiltedX = default(Quaternion);
+        tiltedX = this.Ship.transform.rotation;
+        tiltedX.x = tiltX;
+        this.Ship.transform.rotation = tiltedX;
+        tiltY = this.Ship.transform.rotation.y + 0.004f;
+        var tiltedY = default(Quaternion);
+        tiltedY = this.Ship.transform.rotation;
+        tiltedY.y = tiltY;
+        this.Ship.transform.rotation = tiltedY;
         // Wake stops at 1.4 s and the drop appears at 4 s after each copy starts.
         yield return new WaitForSeconds(1.4f);
         Wake.emit = false;

@@ -54,20 +54,20 @@ public class EnemyShipScout : MonoBehaviour
         if (player == null) {
 			player = GameObject.FindWithTag("Player");
 		}
-        float num = 0;
+        float playerDist = 0;
         if (Health > 0){
         if (player != null) {
-			num = Vector3.Distance(transform.position, player.transform.position);
+			playerDist = Vector3.Distance(transform.position, player.transform.position);
 		}
-        // With no player found, num stays 0, so the null test is what sends the ship back to
+        // With no player found, playerDist stays 0, so the null test is what sends the ship back to
         // patrol instead of attacking.
-        if (num > 30 ||player == null) {
+        if (playerDist > 30 ||player == null) {
 			FollowWaypoints();
 		}
         else {
 			// The branch above already took every case above 30, and 30 itself falls through to
 			// here, so this return only stops the attack at exactly 30.
-			if (num >= 30) {
+			if (playerDist >= 30) {
 				return;
 			}
 			// A new AttackPlayer coroutine starts on every physics step while in range. The

@@ -37,11 +37,11 @@ public class FortOct : MonoBehaviour
         if (player == null) {
 			player = GameObject.FindWithTag("Player");
 		}
-        float num = 0.0f;
+        float playerDist = 0.0f;
         if (player != null) {
-			num = Vector3.Distance(transform.position, player.transform.position);
+			playerDist = Vector3.Distance(transform.position, player.transform.position);
 		}
-        if (num >= 30 || Reloading || player == null) {
+        if (playerDist >= 30 || Reloading || player == null) {
 			return;
 		}
         StartCoroutine(FireCannons());

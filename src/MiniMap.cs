@@ -54,11 +54,11 @@ public class MiniMap : MonoBehaviour
         if (Vector3.Distance(new Vector3(this.MapCam.position.x, 11, this.MapCam.position.z), Objective) <= MapRadius)
         {
             Marker.transform.position = Objective;
-            var yrotate = default(float);
-            yrotate = this.MapCam.localEulerAngles.y;
+            var camYaw = default(float);
+            camYaw = this.MapCam.localEulerAngles.y;
             var targetAngles = default(Vector3);
             targetAngles = Marker.transform.localEulerAngles;
-            targetAngles.y = yrotate;
+            targetAngles.y = camYaw;
             Marker.transform.localEulerAngles = targetAngles;
             // Writing sharedMaterial changes the texture for every object using that material, not
             // just this marker.
@@ -77,12 +77,12 @@ public class MiniMap : MonoBehaviour
         if (Vector3.Distance(new Vector3(this.MapCam.position.x, 11, this.MapCam.position.z), Challenge) <= MapRadius)
         {
             ChallengeMarker.transform.position = Challenge;
-            var gotationangle = default(float);
-            gotationangle = this.MapCam.localEulerAngles.y;
-            var rotangles = default(Vector3);
-            rotangles = ChallengeMarker.transform.localEulerAngles;
-            rotangles.y = gotationangle;
-            ChallengeMarker.transform.localEulerAngles = rotangles;
+            var camYaw = default(float);
+            camYaw = this.MapCam.localEulerAngles.y;
+            var challengeAngles = default(Vector3);
+            challengeAngles = ChallengeMarker.transform.localEulerAngles;
+            challengeAngles.y = camYaw;
+            ChallengeMarker.transform.localEulerAngles = challengeAngles;
             ChallengeMarker.renderer.sharedMaterial.mainTexture = MarkerTex;
         }
         else

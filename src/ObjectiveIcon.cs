@@ -11,18 +11,18 @@ public class ObjectiveIcon : MonoBehaviour {
 	/// </summary>
 	public virtual void Update () 
 	{
-		Vector3 v2 = Camera.main.WorldToScreenPoint(Map.Objective);
-		float newV1 = v2.x / Screen.width;
-		float newV2 = v2.y / Screen.height;
+		Vector3 screenPos = Camera.main.WorldToScreenPoint(Map.Objective);
+		float viewportX = screenPos.x / Screen.width;
+		float viewportY = screenPos.y / Screen.height;
 
-		Vector3 x = transform.position;
+		Vector3 posX = transform.position;
 		
-		x.x = newV1;
-		transform.position = x;
+		posX.x = viewportX;
+		transform.position = posX;
 		
-		Vector3 y = transform.position;
-		y.y = newV2;
-		transform.position = y;
+		Vector3 posY = transform.position;
+		posY.y = viewportY;
+		transform.position = posY;
 	}
 	
 }

@@ -38,9 +38,9 @@ public class Quest0old : MonoBehaviour
 		if (PlayerPrefs.GetString("CurrentQuest") == "Quest0"
 		    || PlayerPrefs.GetString("CurrentQuest") == string.Empty)
 		{
-			float num = 0.5f;
+			float alpha = 0.5f;
 			Color color = Fade.color;
-			color.a = num;
+			color.a = alpha;
 			Fade.color = color;
 			OceanSound.Play();
 			yield return new WaitForSeconds(3);
@@ -49,9 +49,9 @@ public class Quest0old : MonoBehaviour
 			// reaches or passes zero, which may leave it slightly negative.
 			while (Fade.color.a > 0)
 			{
-				num = Fade.color.a - 0.002f;
+				alpha = Fade.color.a - 0.002f;
 				color = Fade.color;
-				color.a = num;
+				color.a = alpha;
 				Fade.color = color;
 				yield return null;
 			}
@@ -60,9 +60,9 @@ public class Quest0old : MonoBehaviour
 			// Text alpha rises 0.005 per step, so from 0 it takes about 200 steps to reach 1.
 			while (Text.material.color.a < 1)
 			{
-				num = Text.material.color.a + 0.005f;
+				alpha = Text.material.color.a + 0.005f;
 				Color color2 = Text.material.color;
-				color2.a = num;
+				color2.a = alpha;
 				Text.material.color = color2;
 				yield return null;
 			}
@@ -70,9 +70,9 @@ public class Quest0old : MonoBehaviour
 
 			while (Okay.color.a < 0.5f)
 			{
-				num = Okay.color.a + 0.01f;
+				alpha = Okay.color.a + 0.01f;
 				color = Okay.color;
-				color.a = num;
+				color.a = alpha;
 				Okay.color = color;
 				yield return null;
 			}
@@ -110,14 +110,14 @@ public class Quest0old : MonoBehaviour
 		// reaches zero in half the steps.
 		while (MapTut.guiTexture.color.a > 0)
 		{
-			float num = MapTut.guiTexture.color.a - 0.02f;
+			float alpha = MapTut.guiTexture.color.a - 0.02f;
 			Color color = MapTut.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			MapTut.guiTexture.color = color;
 			MapTut.transform.localScale = MapTut.transform.localScale - new Vector3(0.008f, 0.008f, 0);
-			num = MessageOkay.color.a - 0.04f;
+			alpha = MessageOkay.color.a - 0.04f;
 			Color color2 = MessageOkay.color;
-			color2.a = num;
+			color2.a = alpha;
 			MessageOkay.color = color2;
 			yield return null;
 		}
@@ -158,9 +158,9 @@ public class Quest0old : MonoBehaviour
 	{
 		while (NavTut.guiTexture.color.a > 0)
 		{
-			float num = NavTut.guiTexture.color.a - 0.02f;
+			float alpha = NavTut.guiTexture.color.a - 0.02f;
 			Color color = NavTut.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			NavTut.guiTexture.color = color;
 			NavTut.transform.localScale = NavTut.transform.localScale
 			                              - new Vector3(0.008f, 0.008f, 0);
@@ -176,9 +176,9 @@ public class Quest0old : MonoBehaviour
 
 		while (MapTut.guiTexture.color.a < 0.5f)
 		{
-			float num = MapTut.guiTexture.color.a + 0.02f;
+			float alpha = MapTut.guiTexture.color.a + 0.02f;
 			Color color = MapTut.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			MapTut.guiTexture.color = color;
 			MapTut.transform.localScale = MapTut.transform.localScale
 			                              + new Vector3(0.008f, 0.008f, 0);
@@ -189,9 +189,9 @@ public class Quest0old : MonoBehaviour
 
 		while (MessageOkay.color.a < 0.5f)
 		{
-			float num = MessageOkay.color.a + 0.02f;
+			float alpha = MessageOkay.color.a + 0.02f;
 			Color color = MessageOkay.color;
-			color.a = num;
+			color.a = alpha;
 			MessageOkay.color = color;
 			yield return null;
 		}
@@ -213,9 +213,9 @@ public class Quest0old : MonoBehaviour
 
 		while (Okay.color.a > 0)
 		{
-			float num = Okay.color.a - 0.005f;
+			float alpha = Okay.color.a - 0.005f;
 			Color color = Okay.color;
-			color.a = num;
+			color.a = alpha;
 			Okay.color = color;
 			yield return null;
 		}
@@ -258,14 +258,14 @@ public class Quest0old : MonoBehaviour
 
 		while (Welcome.guiTexture.color.a < 0.5f)
 		{
-			float num = Welcome.guiTexture.color.a + 0.02f;
+			float alpha = Welcome.guiTexture.color.a + 0.02f;
 			Color color = Welcome.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			Welcome.guiTexture.color = color;
 			Welcome.transform.localScale = Welcome.transform.localScale + new Vector3(0.008f, 0.008f, 0);
-			num = MessageOkay.color.a + 0.04f;
+			alpha = MessageOkay.color.a + 0.04f;
 			Color color2 = MessageOkay.color;
-			color2.a = num;
+			color2.a = alpha;
 			MessageOkay.color = color2;
 			yield return null;
 		}
@@ -278,15 +278,15 @@ public class Quest0old : MonoBehaviour
 
 		while (Welcome.guiTexture.color.a > 0)
 		{
-			float num = Welcome.guiTexture.color.a - 0.02f;
+			float alpha = Welcome.guiTexture.color.a - 0.02f;
 			Color color = Welcome.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			Welcome.guiTexture.color = color;
 			Welcome.transform.localScale = Welcome.transform.localScale
 			                               - new Vector3(0.008f, 0.008f, 0);
-			num = MessageOkay.color.a - 0.04f;
+			alpha = MessageOkay.color.a - 0.04f;
 			Color color2 = MessageOkay.color;
-			color2.a = num;
+			color2.a = alpha;
 			MessageOkay.color = color2;
 			yield return null;
 		}
@@ -297,9 +297,9 @@ public class Quest0old : MonoBehaviour
 
 		while (NavTut.guiTexture.color.a < 0.5f)
 		{
-			float num = NavTut.guiTexture.color.a + 0.02f;
+			float alpha = NavTut.guiTexture.color.a + 0.02f;
 			Color color = NavTut.guiTexture.color;
-			color.a = num;
+			color.a = alpha;
 			NavTut.guiTexture.color = color;
 			NavTut.transform.localScale = NavTut.transform.localScale
 			                              + new Vector3(0.008f, 0.008f, 0);
