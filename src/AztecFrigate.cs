@@ -67,22 +67,16 @@ public class AztecFrigate : MonoBehaviour
 
     public virtual IEnumerator Die()
     {
-        var yShipPos = default(float);
-        var targetPos = default(Vector3);
-        var tiltX = default(float);
-        var tiltY = default(float);
-        yShipPos = this.Ship.transform.position.y - 0.02f;
-        targetPos = this.Ship.transform.position;
+        var yShipPos = this.Ship.transform.position.y - 0.02f;
+        var targetPos = this.Ship.transform.position;
         targetPos.y = yShipPos;
         this.Ship.transform.position = targetPos;
-        tiltX = this.Ship.transform.rotation.x + 0.004f;
-        var tiltedX = default(Quaternion);
-        tiltedX = this.Ship.transform.rotation;
+        var tiltX = this.Ship.transform.rotation.x + 0.004f;
+        var tiltedX = this.Ship.transform.rotation;
         tiltedX.x = tiltX;
         this.Ship.transform.rotation = tiltedX;
-        tiltY = this.Ship.transform.rotation.y + 0.004f;
-        var tiltedY = default(Quaternion);
-        tiltedY = this.Ship.transform.rotation;
+        var tiltY = this.Ship.transform.rotation.y + 0.004f;
+        var tiltedY = this.Ship.transform.rotation;
         tiltedY.y = tiltY;
         this.Ship.transform.rotation = tiltedY;
         // Wake stops at 1.4 s and the drop appears at 4 s after each copy starts.
@@ -151,8 +145,7 @@ public class AztecFrigate : MonoBehaviour
             // These turn the heading, in degrees.
             var strafeRotation = transform.eulerAngles.y + 20;
             var strafeRotationY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-            var strafeTarget = default(Vector3);
-            strafeTarget = transform.eulerAngles;
+            var strafeTarget = transform.eulerAngles;
             strafeTarget.y = strafeRotationY;
             transform.eulerAngles = strafeTarget;
             rigidbody.AddRelativeForce(Vector3.forward * 2);

@@ -11,11 +11,8 @@ public bool Opened;
 
 public virtual void Update (){
 
-	// padBool is always true, so the second check amounts to Opened being true.
-	bool padBool = true;
-	
 	if ( Input.GetKeyDown("space") && Opened == false ) StartCoroutine(Open());
-	if (Input.GetKeyDown("space") && Opened == padBool ) StartCoroutine(Close());
+	if (Input.GetKeyDown("space") && Opened ) StartCoroutine(Close());
 	
 }
 public virtual IEnumerator Open (){

@@ -53,10 +53,8 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash3.emit = true;
         yield return new UnityEngine.WaitForSeconds(4);
         int surfaceHeight = 0;
-        UnityEngine.Vector3 oldCenter = Col.center;
-        float newHeight = surfaceHeight;
-        UnityEngine.Vector3 newCenter = oldCenter;
-        newCenter.y = newHeight;
+        UnityEngine.Vector3 newCenter = Col.center;
+        newCenter.y = surfaceHeight;
         Col.center = newCenter;
         animation.Play("Surface");
         yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
@@ -75,10 +73,8 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash3.emit = false;
         // Drops the hit area to y = -5, five units below where Roar puts it.
         int diveHeight = -5;
-        UnityEngine.Vector3 oldCenter = Col.center;
-        float newHeight = diveHeight;
-        UnityEngine.Vector3 newCenter = oldCenter;
-        newCenter.y = newHeight;
+        UnityEngine.Vector3 newCenter = Col.center;
+        newCenter.y = diveHeight;
         Col.center = newCenter;
         yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
         Diving = false;

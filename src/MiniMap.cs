@@ -39,25 +39,20 @@ public class MiniMap : MonoBehaviour
     {
         // Fixed height of 100 keeps the camera above the scene; only x and z follow the pivot.
         this.MapCam.position = new Vector3(CamPivot.position.x, 100, CamPivot.position.z);
-        var rotateAngle = default(float);
-        rotateAngle = CamPivot.localEulerAngles.y;
+        var rotateAngle = CamPivot.localEulerAngles.y;
         var camAngles = this.MapCam.localEulerAngles;
         camAngles.y = rotateAngle;
         this.MapCam.localEulerAngles = camAngles;
-        var a = default(float);
-        a = transparency;
         var c = Mat.color;
-        c.a = a;
+        c.a = transparency;
         Mat.color = c;
         // Distance is measured from the camera's x,z at height 11, so Objective's own y adds to
         // the range; an objective off height 11 reads as farther than it is on the map.
         if (Vector3.Distance(new Vector3(this.MapCam.position.x, 11, this.MapCam.position.z), Objective) <= MapRadius)
         {
             Marker.transform.position = Objective;
-            var camYaw = default(float);
-            camYaw = this.MapCam.localEulerAngles.y;
-            var targetAngles = default(Vector3);
-            targetAngles = Marker.transform.localEulerAngles;
+            var camYaw = this.MapCam.localEulerAngles.y;
+            var targetAngles = Marker.transform.localEulerAngles;
             targetAngles.y = camYaw;
             Marker.transform.localEulerAngles = targetAngles;
             // Writing sharedMaterial changes the texture for every object using that material, not
@@ -77,10 +72,8 @@ public class MiniMap : MonoBehaviour
         if (Vector3.Distance(new Vector3(this.MapCam.position.x, 11, this.MapCam.position.z), Challenge) <= MapRadius)
         {
             ChallengeMarker.transform.position = Challenge;
-            var camYaw = default(float);
-            camYaw = this.MapCam.localEulerAngles.y;
-            var challengeAngles = default(Vector3);
-            challengeAngles = ChallengeMarker.transform.localEulerAngles;
+            var camYaw = this.MapCam.localEulerAngles.y;
+            var challengeAngles = ChallengeMarker.transform.localEulerAngles;
             challengeAngles.y = camYaw;
             ChallengeMarker.transform.localEulerAngles = challengeAngles;
             ChallengeMarker.renderer.sharedMaterial.mainTexture = MarkerTex;

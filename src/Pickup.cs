@@ -19,21 +19,18 @@ public class Pickup : MonoBehaviour {
 	{
 		phase = "start";
 		{
-			int zeroX = 0;
 			Vector3 scaleX = transform.localScale;
-			scaleX.x = zeroX;
+			scaleX.x = 0;
 			transform.localScale = scaleX;
 		}
 		{
-			int zeroY = 0;
 			Vector3 scaleY = transform.localScale;
-			scaleY.y = zeroY;
+			scaleY.y = 0;
 			transform.localScale = scaleY;
 		}
 		{
-			int zeroZ = 0;
 			Vector3 scaleZ = transform.localScale;
-			scaleZ.z = zeroZ;
+			scaleZ.z = 0;
 			transform.localScale = scaleZ;
 		}
 	}
@@ -50,21 +47,18 @@ public class Pickup : MonoBehaviour {
 			if (transform.localScale.x < 1)
 			{
 				{
-					float growX = transform.localScale.x + 0.02f;
 					Vector3 scaleX = transform.localScale;
-					scaleX.x = growX;
+					scaleX.x += 0.02f;
 					transform.localScale = scaleX;
 				}
 				{
-					float growY = transform.localScale.y + 0.02f;
 					Vector3 scaleY = transform.localScale;
-					scaleY.y = growY;
+					scaleY.y += 0.02f;
 					transform.localScale = scaleY;
 				}
 				{
-					float growZ = transform.localScale.z + 0.02f;
 					Vector3 scaleZ = transform.localScale;
-					scaleZ.z = growZ;
+					scaleZ.z += 0.02f;
 					transform.localScale = scaleZ;
 				}
 				Particle1.enableEmission = true;
@@ -82,21 +76,18 @@ public class Pickup : MonoBehaviour {
 			if (transform.localScale.x > 0)
 			{
 				{
-					float shrinkX = transform.localScale.x - 0.02f;
 					Vector3 scaleX = transform.localScale;
-					scaleX.x = shrinkX;
+					scaleX.x -= 0.02f;
 					transform.localScale = scaleX;
 				}
 				{
-					float shrinkY = transform.localScale.y - 0.02f;
 					Vector3 scaleY = transform.localScale;
-					scaleY.y = shrinkY;
+					scaleY.y -= 0.02f;
 					transform.localScale = scaleY;
 				}
 				{
-					float shrinkZ = transform.localScale.z - 0.02f;
 					Vector3 scaleZ = transform.localScale;
-					scaleZ.z = shrinkZ;
+					scaleZ.z -= 0.02f;
 					transform.localScale = scaleZ;
 				}
 				Particle1.enableEmission = false;

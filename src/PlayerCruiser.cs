@@ -42,7 +42,6 @@ public class PlayerCruiser : MonoBehaviour
 	}
 	public void FixedUpdate()
 	{
-		bool HullHit = true;
 		// While animating, the body is made kinematic and snapped to the target each step, so
 		// physics forces cannot pull it away from the animation.
 		if(Animate)
@@ -81,7 +80,7 @@ public class PlayerCruiser : MonoBehaviour
 			StartCoroutine(fireRight());
 			// Each reported hit costs exactly one point. The flag is cleared so the same hit is
 			// not counted again on the next step.
-			if(HullCollision.hit == HullHit)
+			if(HullCollision.hit)
 			{
 				Health --;
 				HullCollision.hit = false;

@@ -42,7 +42,6 @@ public class PlayerDestroyer : MonoBehaviour
 	}
 	public void FixedUpdate()
 	{
-		bool HullHit = true;
 		if(Animate)
 		{
 			rigidbody.isKinematic = true;
@@ -79,7 +78,7 @@ public class PlayerDestroyer : MonoBehaviour
 			StartCoroutine(fireRight());
 			// Hits are consumed one per step. Several hits between two steps still cost only one
 			// point.
-			if(HullCollision.hit == HullHit)
+			if(HullCollision.hit)
 			{
 				Health --;
 				HullCollision.hit = false;

@@ -42,7 +42,6 @@ public class PlayerFrigate : MonoBehaviour
 	}
 	public void FixedUpdate()
 	{
-		bool HullHit = true;
 		if(Animate)
 		{
 			// Being kinematic while animating stops gravity and forces from drifting the hull away
@@ -80,7 +79,7 @@ public class PlayerFrigate : MonoBehaviour
 			if(Right.Hit && !Rightloading && Ammo > 5)
 			StartCoroutine(fireRight());
 			// Clearing the flag here makes this component the consumer of HullCollision.hit.
-			if(HullCollision.hit == HullHit)
+			if(HullCollision.hit)
 			{
 				Health --;
 				HullCollision.hit = false;

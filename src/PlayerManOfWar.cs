@@ -42,7 +42,6 @@ public class PlayerManOfWar : MonoBehaviour
 	}
 	public void FixedUpdate()
 	{
-		bool HullHit = true;
 		if(Animate)
 		{
 			// Snapping position and rotation from AnimationTarget each physics step only works
@@ -78,7 +77,7 @@ public class PlayerManOfWar : MonoBehaviour
 			StartCoroutine(fireRight());
 			// One point is lost per flagged hull hit, and the flag is reset so the next hit can be
 			// seen.
-			if(HullCollision.hit == HullHit)
+			if(HullCollision.hit)
 			{
 				Health --;
 				HullCollision.hit = false;

@@ -86,9 +86,7 @@ public class Quest0old : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool flag = true;
-
-		if (OkayButton.Hit == flag)
+		if (OkayButton.Hit)
 		{
 			StartCoroutine(Intro());
 			OkayButton.Hit = false;

@@ -29,9 +29,8 @@ public class QuestIcon : MonoBehaviour {
 			|| PlayerPrefs.GetString(Quest) == string.Empty) 
 		{
 			{
-				int hidden = 0;
 				Color faded = guiTexture.color;
-				faded.a = hidden;
+				faded.a = 0;
 				guiTexture.color = faded;
 			}
 		}
@@ -116,9 +115,8 @@ public class QuestIcon : MonoBehaviour {
 	public virtual void Bronze ()
 	{
 		{
-			float halfAlpha = 0.5f;
 			Color tinted = guiTexture.color;
-			tinted.a = halfAlpha;
+			tinted.a = 0.5f;
 			guiTexture.color = tinted;
 		}
 		Bstar.localScale = new Vector3 (0.3f,0.3f,0.3f);

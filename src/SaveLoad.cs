@@ -47,63 +47,61 @@ public class SaveLoad : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        var Hit = true;
-
-        if (Savepoint1.hit == Hit)
+        if (Savepoint1.hit)
         {
             PlayerPrefs.SetInt("Location", 1);
             this.Saveinfo();
         }
 
-        if (Savepoint2.hit == Hit)
+        if (Savepoint2.hit)
         {
             PlayerPrefs.SetInt("Location", 2);
             this.Saveinfo();
         }
 
-        if (Savepoint3.hit == Hit)
+        if (Savepoint3.hit)
         {
             PlayerPrefs.SetInt("Location", 3);
             this.Saveinfo();
         }
 
-        if (Savepoint4.hit == Hit)
+        if (Savepoint4.hit)
         {
             PlayerPrefs.SetInt("Location", 4);
             this.Saveinfo();
         }
 
-        if (Savepoint5.hit == Hit)
+        if (Savepoint5.hit)
         {
             PlayerPrefs.SetInt("Location", 5);
             this.Saveinfo();
         }
 
-        if (Savepoint6.hit == Hit)
+        if (Savepoint6.hit)
         {
             PlayerPrefs.SetInt("Location", 6);
             this.Saveinfo();
         }
 
-        if (Savepoint7.hit == Hit)
+        if (Savepoint7.hit)
         {
             PlayerPrefs.SetInt("Location", 7);
             this.Saveinfo();
         }
 
-        if (Savepoint8.hit == Hit)
+        if (Savepoint8.hit)
         {
             PlayerPrefs.SetInt("Location", 8);
             this.Saveinfo();
         }
 
-        if (Savepoint9.hit == Hit)
+        if (Savepoint9.hit)
         {
             PlayerPrefs.SetInt("Location", 9);
             this.Saveinfo();
         }
 
-        if (Savepoint10.hit == Hit)
+        if (Savepoint10.hit)
         {
             PlayerPrefs.SetInt("Location", 10);
             this.Saveinfo();
