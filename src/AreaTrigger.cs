@@ -34,8 +34,4 @@ public class AreaTrigger : MonoBehaviour
             exit = false;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

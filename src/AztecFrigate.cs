@@ -31,10 +31,6 @@ public class AztecFrigate : MonoBehaviour
     bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
     public ParticleEmitter Wake;
 
-    public AztecFrigate()
-    {
-    }
-
     public virtual void FixedUpdate()
     {
         // Re-searched every physics step while null, so a player spawned later is still found.

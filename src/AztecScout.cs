@@ -26,10 +26,6 @@ public class AztecScout : MonoBehaviour
     bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
     public ParticleEmitter Wake;
 
-    public AztecScout()
-    {
-    }
-
     public virtual void FixedUpdate()
     {
         // Re-searched while null so a player spawned later is still picked up.

@@ -33,6 +33,4 @@ public class Button : MonoBehaviour
 			Hit = false;
 		}
 	}
-	
-	public virtual void Main() {}
 }

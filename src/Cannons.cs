@@ -51,10 +51,6 @@ public class Cannons : MonoBehaviour
 
     public int MaxAmmo;
 
-    public Cannons()
-    {
-    }
-
     /// <summary>
     /// Bow volley: two balls for 2 ammo, then a one-second reload shared through Reloading.
     /// </summary>
@@ -144,9 +140,5 @@ public class Cannons : MonoBehaviour
 
         yield return new WaitForSeconds(1);
         Rightloading = false;
-    }
-
-    public virtual void Main()
-    {
     }
 }

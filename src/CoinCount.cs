@@ -39,6 +39,4 @@ public class CoinCount : MonoBehaviour
 		// Concatenating with "" turns the int into text, e.g. "25g".
 		guiText.text = "" + Count + "g"; // Display Coin Count
 	}
-	
-	public virtual void Main() {}
 }

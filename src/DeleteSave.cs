@@ -22,6 +22,4 @@ public class DeleteSave : MonoBehaviour
 			}	
 		}	
 	}
-	
-	public virtual void Main() {}
 }

@@ -11,10 +11,6 @@ public class Despawn : MonoBehaviour
 {
     public float Life;
 
-    public Despawn()
-    {
-    }
-
     public virtual IEnumerator Start()
     {
         yield return new WaitForSeconds(Life);

@@ -34,8 +34,4 @@ public class EnemyAreaTrigger : MonoBehaviour
             exit = false;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

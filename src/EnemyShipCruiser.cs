@@ -35,10 +35,6 @@ public class EnemyShipCruiser : MonoBehaviour
     bool dropped; // Set by the first Die to end, so copies ending in the same frame drop nothing more
     public ParticleEmitter Wake;
 
-    public EnemyShipCruiser()
-    {
-    }
-
     public virtual void FixedUpdate()
     {
         // Looked up again each step while null so a later-spawned player is found.

@@ -73,6 +73,4 @@ public class FloatingJoystick : MonoBehaviour
 		Joy.enabled = false; // Disable Joystic Nub
 		this.enabled = false; // Disable this Script
 	}
-	
-	public virtual void Main() {}
 }

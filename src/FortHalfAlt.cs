@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class FortHalfAlt : MonoBehaviour

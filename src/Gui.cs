@@ -23,6 +23,4 @@ public class Gui : MonoBehaviour
 	{
 		animation.Play("GuiEnable"); // Enable Gui
 	}
-	
-	public virtual void Main() {}
 }

@@ -22,6 +22,4 @@ public class HealthBar : MonoBehaviour
 			guiTexture.pixelInset = pos; // Aoolies the new width
 		}
 	}
-	
-	public virtual void Main() {}
 }

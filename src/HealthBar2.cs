@@ -141,6 +141,4 @@ public class HealthBar2 : MonoBehaviour
 		Count.text = "" + SmoothHealth + "" + "/" + Player.MaxHealth; // Displays Health Count
 		
 	}
-	
-	public virtual void Main() {}
 }

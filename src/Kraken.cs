@@ -92,7 +92,6 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash3.emit = false;
     }
 
-    public virtual void Main() { }
     public Kraken() {
         // Starts alive so Update turns it toward the player from the first frame.
         Alive = true;

@@ -33,6 +33,4 @@ public class MapCam : MonoBehaviour
 			transform.position = pos;
 		}
 	}
-	
-	public virtual void Main () {}
 }

@@ -145,6 +145,4 @@ public class Menu : MonoBehaviour
 		MenuMode = "Open"; // Sets the current menu state to open
 		guiTexture.texture = MenuTex; // Changes the full menu texture to the menu texture
 	}
-	
-	public virtual void Main() {}
 }

@@ -43,6 +43,4 @@ public class Message : MonoBehaviour
 	{
 		animation.Play("MessageClose"); // Closes the Message
 	}
-	
-	public virtual void Main() {}
 }

@@ -27,10 +27,6 @@ public class MiniMap : MonoBehaviour
     public float MapRadius;
     public bool ChallengeActive;
 
-    public MiniMap()
-    {
-    }
-
     public virtual void Start()
     {
     }

@@ -109,8 +109,4 @@ public class Quest0 : MonoBehaviour
 			Object.Destroy(gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -307,8 +307,4 @@ public class Quest0old : MonoBehaviour
 		Joystick.enabled = true;
 		MinimapTutStart = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

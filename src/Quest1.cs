@@ -1,8 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// A story mission driven entirely by its Start coroutine. It idles until the "Quest1" pref reads
@@ -52,7 +50,7 @@ public class Quest1 : MonoBehaviour
         while (PlayerPrefs.GetString("Quest1") != "Active")
         {
             yield return null;
-        };
+        }
         SanPedroGate.StartCoroutine(SanPedroGate.Close());
         // Disabled so the lighthouse save point cannot record progress in the middle of the
         // mission. It is restored after the fight.
@@ -62,7 +60,7 @@ public class Quest1 : MonoBehaviour
         while (!QuestTrigger.enter)
         {
             yield return null;
-        };
+        }
         Music.StartCoroutine(Music.PlayEncounter());
         Joystick.Disable();
         Cam.target = RamirezTrans;
@@ -80,14 +78,14 @@ public class Quest1 : MonoBehaviour
         while (!QuestMsg.Okay)
         {
             yield return null;
-        };
+        }
         Cam.target = GameObject.FindWithTag("Player").transform;
         yield return new WaitForSeconds(1);
         CombatMsg.Open();
         while (!CombatMsg.Okay)
         {
             yield return null;
-        };
+        }
         Music.StartCoroutine(Music.PlayBattle());
         Ramirez.enabled = true;
         Joystick.enabled = true;
@@ -96,7 +94,7 @@ public class Quest1 : MonoBehaviour
         while (Ramirez.Health > 10)
         {
             yield return null;
-        };
+        }
         // Controls are locked before the escape cutscene so the player cannot keep attacking
         // during it.
         Joystick.Disable();
@@ -112,7 +110,7 @@ public class Quest1 : MonoBehaviour
         while (!ReturnMsg.Okay)
         {
             yield return null;
-        };
+        }
         Joystick.enabled = true;
         Music.StartCoroutine(Music.PlayBackground());
         Lighthouse.enabled = true;

@@ -1,8 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// The second story mission. It waits for the "Quest2" pref to read "Active", escorts the cargo
@@ -54,7 +52,7 @@ public class Quest2 : MonoBehaviour
         while (PlayerPrefs.GetString("Quest2") != "Active")
         {
             yield return null;
-        };
+        }
         // The gate starts closed and only opens once the player reaches GateTrigger. Entering it
         // is what lets the player reach SanPedroTrigger.
         SanPedroGate.StartCoroutine(SanPedroGate.Close());
@@ -63,12 +61,12 @@ public class Quest2 : MonoBehaviour
         while (!GateTrigger.enter)
         {
             yield return null;
-        };
+        }
         SanPedroGate.StartCoroutine(SanPedroGate.Open());
         while (!SanPedroTrigger.enter)
         {
             yield return null;
-        };
+        }
         Joystick.Disable();
         Cam.target = SanPedro;
         yield return new WaitForSeconds(1);
@@ -78,7 +76,7 @@ public class Quest2 : MonoBehaviour
         while (!QuestMsg.Okay)
         {
             yield return null;
-        };
+        }
         Cam.target = GameObject.FindWithTag("Player").transform;
         Joystick.enabled = true;
         Map.Objective = new Vector3(-22, 11, 71);
@@ -86,19 +84,19 @@ public class Quest2 : MonoBehaviour
         while (!GateTrigger.exit)
         {
             yield return null;
-        };
+        }
         Joystick.Disable();
         MapMsg1.Open();
         while (!MapMsg1.Okay)
         {
             yield return null;
-        };
+        }
         Joystick.enabled = true;
         CargoTrigger.enabled = true;
         while (!CargoTrigger.enter)
         {
             yield return null;
-        };
+        }
         Joystick.Disable();
         Cam.target = Cargoship;
         yield return new WaitForSeconds(1);
@@ -106,7 +104,7 @@ public class Quest2 : MonoBehaviour
         while (!CargoMsg.Okay)
         {
             yield return null;
-        };
+        }
         // This repeats the target and the lock set just before CargoMsg. It keeps the cutscene
         // framed even if the message handling changed either value.
         Cam.target = Cargoship;
@@ -129,7 +127,7 @@ public class Quest2 : MonoBehaviour
         while (Enemy1.Health > 0 || Enemy2.Health > 0)
         {
             yield return null;
-        };
+        }
         // The pause lets destruction effects play before the music and camera switch back.
         yield return new WaitForSeconds(4);
         Music.StartCoroutine(Music.PlayBackground());
@@ -147,14 +145,14 @@ public class Quest2 : MonoBehaviour
         while (!QuestCompTrigger.enter)
         {
             yield return null;
-        };
+        }
         Joystick.Disable();
         Music.QuestComplete();
         RewardMsg.Open();
         while (!RewardMsg.Okay)
         {
             yield return null;
-        };
+        }
         // The 200 coins are granted only after the reward message is confirmed. For example, 350
         // coins become 550.
         Store.Coins = Store.Coins + 200;
@@ -170,7 +168,7 @@ public class Quest2 : MonoBehaviour
         while (!ShopMsg.Okay)
         {
             yield return null;
-        };
+        }
         ShopIcon.Enable();
         Cam.target = GameObject.FindWithTag("Player").transform;
         // As in Quest1, the prefs are saved before the next mission spawns so its unlock loop

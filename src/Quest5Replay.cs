@@ -37,7 +37,7 @@ public class Quest5Replay : MonoBehaviour
 
 	public ShipControl PlayerStats;
 
-	public virtual new IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
 		Cam = GameObject.Find("CameraPivot").GetComponent<ShipCamera>();
@@ -108,7 +108,7 @@ public class Quest5Replay : MonoBehaviour
 		Destroy(gameObject);
 	}
 
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		// Destroying this object also stops the Start coroutine, so a sunk ship gets no coins and
 		// no saved upgrade.
@@ -117,9 +117,5 @@ public class Quest5Replay : MonoBehaviour
 			Map.ChallengeActive = false;
 			Destroy(gameObject);
 		}
-	}
-
-	public virtual new void Main()
-	{
 	}
 }

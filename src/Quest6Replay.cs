@@ -65,10 +65,6 @@ public class Quest6Replay : MonoBehaviour
 
     public Transform Player;
 
-    public Quest6Replay()
-    {
-    }
-
     /// <summary>
     /// Scene objects are looked up by name and tag, so renaming any of them breaks the lookups
     /// before the first yield.
@@ -212,9 +208,5 @@ public class Quest6Replay : MonoBehaviour
             Map.ChallengeActive = false;
             Destroy(gameObject);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

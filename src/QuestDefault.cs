@@ -35,10 +35,6 @@ public class QuestDefault : MonoBehaviour
 
     public GameObject NextQuest;
 
-    public QuestDefault()
-    {
-    }
-
     public virtual IEnumerator Start()
     {
         Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
@@ -120,9 +116,5 @@ public class QuestDefault : MonoBehaviour
         Instantiate(NextQuest, Vector3.zero, Quaternion.identity);
 
         Destroy(gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }

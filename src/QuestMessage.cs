@@ -42,6 +42,4 @@ public class QuestMessage : MonoBehaviour
 	{
 		animation.Play("QuestMessageClose"); // Closes the Message
 	}
-	
-	public virtual void Main() {}
 }

@@ -21,10 +21,6 @@ public class QuestTBC : MonoBehaviour
 
     public MeshRenderer QuestMarker;
 
-    public QuestTBC()
-    {
-    }
-
     public virtual IEnumerator Start()
     {
         Joystick = GameObject.Find("Joystick").GetComponent<FloatingJoystick>();
@@ -56,9 +52,5 @@ public class QuestTBC : MonoBehaviour
         Joystick.enabled = true;
 
         Map.Objective = new Vector3(108, 11, -77);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -15,10 +15,6 @@ public class QuestTrigger : MonoBehaviour
 
     public bool active;
 
-    public QuestTrigger()
-    {
-    }
-
     /// <summary>
     /// The collider is enabled only after the opening animation, so the player cannot trigger a
     /// marker that is still appearing.
@@ -47,9 +43,5 @@ public class QuestTrigger : MonoBehaviour
             this.enter = false;
             animation.Play("QuestTriggerClose");
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

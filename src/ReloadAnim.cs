@@ -65,6 +65,4 @@ public class ReloadAnim : MonoBehaviour
 		// The texture stays on Images[15] afterwards. Only the flag is reset.
 		Reloading = false; // Stop the Reload animation
 	}
-	
-	public virtual void Main() {}
 }

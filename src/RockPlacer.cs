@@ -7,19 +7,11 @@ using UnityEngine;
 [Serializable]
 public class RockPlacer : MonoBehaviour
 {
-    public RockPlacer()
-    {
-    }
-
     public virtual void Start()
     {
     }
 
     public virtual void Update()
-    {
-    }
-
-    public virtual void Main()
     {
     }
 }

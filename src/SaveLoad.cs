@@ -291,8 +291,4 @@ public class SaveLoad : MonoBehaviour
         PlayerCannons.Ammo = PlayerPrefs.GetInt("Ammo");
         Store.Coins = PlayerPrefs.GetInt("Coins");
     }
-
-    public virtual void Main()
-    {
-    }
 }

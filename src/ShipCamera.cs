@@ -41,8 +41,4 @@ public class ShipCamera : MonoBehaviour
         yield return new WaitForSeconds(2);
         if (target == null) target = GameObject.FindWithTag("Player").transform;
     }
-
-    public virtual void Main()
-    {
-    }
 }

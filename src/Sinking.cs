@@ -40,8 +40,4 @@ public class Sinking : MonoBehaviour
         yield return new WaitForSeconds(3);
         Destroy(gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -28,6 +28,4 @@ public class SpeechBubble : MonoBehaviour
 	{
 		animation.Play("SpeechBubble"); //Plays Speech Bubble animation
 	}
-	
-	public virtual void Main() {}
 }

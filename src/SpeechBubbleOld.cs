@@ -13,8 +13,4 @@ public class SpeechBubbleOld : MonoBehaviour
     {
         transform.LookAt(Cam);
     }
-
-    public virtual void Main()
-    {
-    }
 }

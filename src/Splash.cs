@@ -22,8 +22,4 @@ public class Splash : MonoBehaviour
         yield return new WaitForSeconds(3);
         Destroy(gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

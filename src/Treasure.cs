@@ -18,8 +18,4 @@ public class Treasure : MonoBehaviour
         if (theCollision.gameObject.tag == "Player")
             PlayerPrefs.SetString(SaveString, "Found");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -119,8 +119,4 @@ public class TreasureSpawner : MonoBehaviour
         Clone = (GameObject)Instantiate(Chest, TreasureLoc10.position, Quaternion.identity);
         Clone.GetComponent<Treasure>().SaveString = "Treasure10";
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -28,8 +28,4 @@ public class TreasureStatus : MonoBehaviour
         Treasure7Status = PlayerPrefs.GetString("Treasure7");
         Treasure8Status = PlayerPrefs.GetString("Treasure8");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -45,8 +45,4 @@ public class WaterRenderQueue : MonoBehaviour
             renderer.sharedMaterial.renderQueue = queue;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }
