@@ -1,24 +1,26 @@
+using UnityEngine;
+
 [System.Serializable]
-public class Kraken : UnityEngine.MonoBehaviour {
-    public UnityEngine.Transform Player;
-    public UnityEngine.SphereCollider Col;
-    public UnityEngine.ParticleEmitter SurfaceSplash1;
-    public UnityEngine.ParticleEmitter SurfaceSplash2;
-    public UnityEngine.ParticleEmitter SurfaceSplash3;
-    public UnityEngine.Animation KrakenCam;
-    public UnityEngine.Animation CameraShake;
+public class Kraken : MonoBehaviour {
+    public Transform Player;
+    public SphereCollider Col;
+    public ParticleEmitter SurfaceSplash1;
+    public ParticleEmitter SurfaceSplash2;
+    public ParticleEmitter SurfaceSplash3;
+    public Animation KrakenCam;
+    public Animation CameraShake;
     public bool Alive;
     public bool Diving;
 
     // Use this for initialization
     public virtual void Start() {
-        CameraShake = UnityEngine.GameObject.Find("Camera").GetComponent<UnityEngine.Animation>();
+        CameraShake = GameObject.Find("Camera").GetComponent<Animation>();
     }
 
     // Update is called once per frame
     public virtual void Update() {
-        if (Player == null) Player = UnityEngine.GameObject.FindWithTag("Player").transform;
-        if (Alive) transform.rotation = UnityEngine.Quaternion.LookRotation(Player.position - transform.position);
+        if (Player == null) Player = GameObject.FindWithTag("Player").transform;
+        if (Alive) transform.rotation = Quaternion.LookRotation(Player.position - transform.position);
     }
 
     /// <summary>
@@ -29,14 +31,14 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash1.emit = true;
         SurfaceSplash2.emit = true;
         SurfaceSplash3.emit = true;
-        yield return new UnityEngine.WaitForSeconds(2);
+        yield return new WaitForSeconds(2);
         animation.Play("Surface");
         KrakenCam.Play();
-        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        yield return new WaitForSeconds(animation["Surface"].length);
         animation.Play("Roar");
         CameraShake.Play();
         // Waits three plays of the Roar clip, so the shake lasts that long before Stop.
-        yield return new UnityEngine.WaitForSeconds(animation["Roar"].length * 3);
+        yield return new WaitForSeconds(animation["Roar"].length * 3);
         CameraShake.Stop();
         animation.Play("Dive");
         SurfaceSplash1.emit = false;
@@ -51,13 +53,13 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash1.emit = true;
         SurfaceSplash2.emit = true;
         SurfaceSplash3.emit = true;
-        yield return new UnityEngine.WaitForSeconds(4);
+        yield return new WaitForSeconds(4);
         int surfaceHeight = 0;
-        UnityEngine.Vector3 newCenter = Col.center;
+        Vector3 newCenter = Col.center;
         newCenter.y = surfaceHeight;
         Col.center = newCenter;
         animation.Play("Surface");
-        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        yield return new WaitForSeconds(animation["Surface"].length);
         // Skips the roar if Dive or Die ran during the wait, so it cannot override those clips.
         if (!Diving) animation.Play("Roar");
     }
@@ -73,10 +75,10 @@ public class Kraken : UnityEngine.MonoBehaviour {
         SurfaceSplash3.emit = false;
         // Drops the hit area to y = -5, five units below where Roar puts it.
         int diveHeight = -5;
-        UnityEngine.Vector3 newCenter = Col.center;
+        Vector3 newCenter = Col.center;
         newCenter.y = diveHeight;
         Col.center = newCenter;
-        yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
+        yield return new WaitForSeconds(animation["Dive"].length);
         Diving = false;
     }
 
