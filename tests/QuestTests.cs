@@ -1,4 +1,4 @@
-// The quest jobs, the Kraken and the replays (J22-J30 in shared/JOBS.md), and the branches they rest on.
+// The quest jobs, the Kraken and the replays, and the branches they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -63,7 +63,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J22_TheTutorialPlaysTheIntroAndEachMessageThenStartsQuest1()
+    public void TheTutorialPlaysTheIntroAndEachMessageThenStartsQuest1()
     {
         Start();
         var q = Quest<Quest0>("Quest0");
@@ -93,7 +93,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J23_Quest1ClosesTheGateRamirezAttacksThenEscapesAndQuest2Starts()
+    public void Quest1ClosesTheGateRamirezAttacksThenEscapesAndQuest2Starts()
     {
         Start("Quest0", "Comp", "Quest1", "Active");
         var q = Quest<Quest1>("Quest1");
@@ -125,7 +125,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J24_Quest2EscortsTheCargoPaysAndOpensTheShop()
+    public void Quest2EscortsTheCargoPaysAndOpensTheShop()
     {
         Start("Quest0", "Comp", "Quest1", "Comp", "Quest2", "Active");
         var q = Quest<Quest2>("Quest2");
@@ -156,7 +156,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J25_Quest3EndsWhenRamirezReachesTheEscapeAreaAndPaysWithTreasures()
+    public void Quest3EndsWhenRamirezReachesTheEscapeAreaAndPaysWithTreasures()
     {
         Start("Quest0", "Comp", "Quest3", "Active");
         var q = Quest<Quest3>("Quest3");
@@ -176,7 +176,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J26_Quest4EndsWhenLastShipSinksAndThePlayerReachesTheTrigger()
+    public void Quest4EndsWhenLastShipSinksAndThePlayerReachesTheTrigger()
     {
         Start("Quest0", "Comp", "Quest4", "Active");
         var q = Quest<Quest4>("Quest4");
@@ -194,7 +194,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J27_TheKrakenFightStrikesNearThePlayerTakesHitsAndEndsQuest5()
+    public void TheKrakenFightStrikesNearThePlayerTakesHitsAndEndsQuest5()
     {
         Start("Quest0", "Comp", "Quest5", "Active");
         var q = Quest<Quest5>("Quest5");
@@ -248,7 +248,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J28_Quest6PlaysVayneOnceThenTheFadeRewardAndRamirezBattle()
+    public void Quest6PlaysVayneOnceThenTheFadeRewardAndRamirezBattle()
     {
         Start("Quest0", "Comp", "Quest6", "Active");
         var q = Quest<Quest6>("Quest6");
@@ -278,7 +278,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J29_TheFinalQuestShowsItsMessageAndTheDefaultQuestWaitsForQuest4()
+    public void TheFinalQuestShowsItsMessageAndTheDefaultQuestWaitsForQuest4()
     {
         Start("Quest0", "Comp", "Quest7", "Active");
         var tbc = Quest<QuestTBC>("Quest7");
@@ -325,7 +325,7 @@ public class QuestTests : Play
     }
 
     [Fact]
-    public void J30_AnIconOpensItsReplayWhichRaisesTheMedal()
+    public void AnIconOpensItsReplayWhichRaisesTheMedal()
     {
         Start("Quest0", "Comp", "Quest3", "Comp1");
         var icon = Find<QuestIcon>("QuestIconCatan");

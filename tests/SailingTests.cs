@@ -1,4 +1,4 @@
-// The sailing, battle and saving jobs (J1-J12 in shared/JOBS.md) and the rules they rest on.
+// The sailing, battle and saving jobs and the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
@@ -17,7 +17,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J1_StartPlaysTheInputLinesAndAFreshGameStartsTheTutorial()
+    public void StartPlaysTheInputLinesAndAFreshGameStartsTheTutorial()
     {
         var output = new StringWriter();
         var stdout = Console.Out;
@@ -33,7 +33,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J2_TheWheelGoesWhereTheTouchBeginsAndTheStickTurnsAndPushesTheShip()
+    public void TheWheelGoesWhereTheTouchBeginsAndTheStickTurnsAndPushesTheShip()
     {
         Start("Quest0", "Comp");
         var ship = Player;
@@ -70,7 +70,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J3_TheFireButtonsFireVolleysThatCostAmmoAndReloadPerSide()
+    public void TheFireButtonsFireVolleysThatCostAmmoAndReloadPerSide()
     {
         Start("Quest0", "Comp");
         var cannons = Player.Cannons;
@@ -120,7 +120,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J4_BallsDamageHullsByTheirNumberAndLeaveSplashesAndExplosions()
+    public void BallsDamageHullsByTheirNumberAndLeaveSplashesAndExplosions()
     {
         Start("Quest0", "Comp");
         var scout = Find<EnemyShipScout>("EnemyShipScout");
@@ -168,7 +168,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J5_EnemyShipsPatrolAttackWithinThirtyAndSinkDroppingTheirDrop()
+    public void EnemyShipsPatrolAttackWithinThirtyAndSinkDroppingTheirDrop()
     {
         Start("Quest0", "Comp");
         foreach (var type in new[] { typeof(EnemyShipScout), typeof(EnemyShipFrigate), typeof(EnemyShipDestroyer), typeof(EnemyShipCruiser),
@@ -237,7 +237,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J6_RamirezAttacksOrEscapesAndVayneAttacksOnlyWhenHurt()
+    public void RamirezAttacksOrEscapesAndVayneAttacksOnlyWhenHurt()
     {
         Start("Quest0", "Comp");
         var ramirez = (RamirezDestroyer)Level.Enemy(typeof(RamirezDestroyer), "EnemyShip", null, new Vector3(25, 0, 75));
@@ -267,7 +267,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J7_FortsFireTheirPatternWithinThirtyAndFallToRuins()
+    public void FortsFireTheirPatternWithinThirtyAndFallToRuins()
     {
         Start("Quest0", "Comp");
         // The shots of the first frame, of the whole pattern, and the seconds until it fires again.
@@ -291,7 +291,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J8_AShipBelowOneHealthSinksThenTheSaveBringsANewOne()
+    public void AShipBelowOneHealthSinksThenTheSaveBringsANewOne()
     {
         Start("Quest0", "Comp", "Location", 3, "Health", 40, "Ammo", 9, "Coins", 300);
         var old = Player;
@@ -313,7 +313,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J9_SailingIntoACheckpointSavesTheGame()
+    public void SailingIntoACheckpointSavesTheGame()
     {
         Start("Quest0", "Comp");
         Player.Health = 33;
@@ -343,7 +343,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J10_LoadingBringsTheBoughtShipItsStatsAndTheActiveQuests()
+    public void LoadingBringsTheBoughtShipItsStatsAndTheActiveQuests()
     {
         PlayerPrefs.SetInt("CurrentShip", 2);
         PlayerPrefs.SetInt("Location", 4);
@@ -378,7 +378,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J11_PickupsGiveHealthAmmoAndGoldThenShrinkAway()
+    public void PickupsGiveHealthAmmoAndGoldThenShrinkAway()
     {
         Start("Quest0", "Comp");
         var health = GameObject.Find("Health");
@@ -403,7 +403,7 @@ public class SailingTests : Play
     }
 
     [Fact]
-    public void J12_ActiveTreasuresAppearAndAFoundOneNoLonger()
+    public void ActiveTreasuresAppearAndAFoundOneNoLonger()
     {
         Start("Quest0", "Comp", "Treasure2", "Active", "Treasure5", "Found");
         var chest = GameObject.Find("Chest(Clone)");

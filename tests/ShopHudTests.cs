@@ -1,5 +1,4 @@
-// The shop, HUD, menu, map, music and gate jobs and the older scripts (J13-J21, J31-J34 in
-// shared/JOBS.md), and the rules they rest on.
+// The shop, HUD, menu, map, music and gate jobs and the older scripts, and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -16,7 +15,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J13_TheShopOpensFromItsMarkerOrIconScrollsSnapsAndClosesBack()
+    public void TheShopOpensFromItsMarkerOrIconScrollsSnapsAndClosesBack()
     {
         Start("Quest0", "Comp", "Quest2", "Comp");
         var marker = GameObject.Find("ShopTrigger");
@@ -65,7 +64,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J14_BuyingAShipTakesItsPriceAndPutsItWhereTheOldOneWas()
+    public void BuyingAShipTakesItsPriceAndPutsItWhereTheOldOneWas()
     {
         Start("Quest0", "Comp", "Quest2", "Comp");
         var ship = Find<Ship>("Ship2");
@@ -96,7 +95,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J15_TheRefillDialogFillsForTwoHundredCoinsOrShowsTheMoneyBox()
+    public void TheRefillDialogFillsForTwoHundredCoinsOrShowsTheMoneyBox()
     {
         Start("Quest0", "Comp", "Quest2", "Comp");
         var refill = Store.Refill;
@@ -128,7 +127,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J16_ThePauseMenuStopsTimeDimsTheMusicAndTurnsItsPages()
+    public void ThePauseMenuStopsTimeDimsTheMusicAndTurnsItsPages()
     {
         Start("Quest0", "Comp");
         var menu = Find<Menu>("Menu");
@@ -179,7 +178,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J17_NewGameResetAndDeleteSaveWipeTheSaveAndStartAFreshGame()
+    public void NewGameResetAndDeleteSaveWipeTheSaveAndStartAFreshGame()
     {
         Start("Quest0", "Comp", "Location", 3);
         var menu = Find<Menu>("Menu");
@@ -206,7 +205,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J18_TheHudFollowsHealthAmmoAndCoins()
+    public void TheHudFollowsHealthAmmoAndCoins()
     {
         Start("Quest0", "Comp");
         var bar = Find<HealthBar2>("HealthBar");
@@ -294,7 +293,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J19_TheMapsFollowThePivotMarkTargetsAndTheMapModeToggles()
+    public void TheMapsFollowThePivotMarkTargetsAndTheMapModeToggles()
     {
         Start("Quest0", "Comp");
         var map = Find<MiniMap>("Map");
@@ -345,7 +344,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J20_EachTrackFadesTheCurrentOneOutAndStartsItself()
+    public void EachTrackFadesTheCurrentOneOutAndStartsItself()
     {
         Start("Quest0", "Comp");
         var music = Find<MusicMan>("Music");
@@ -379,7 +378,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J21_TheSpaceKeySwingsTheGatesOpenAndShut()
+    public void TheSpaceKeySwingsTheGatesOpenAndShut()
     {
         Start("Quest0", "Comp");
         var gate = Find<Gate>("SanPedroGate");
@@ -431,7 +430,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J31_OlderShipControllersSteerFireTakeHitsAndPickupsAndSink()
+    public void OlderShipControllersSteerFireTakeHitsAndPickupsAndSink()
     {
         Start("Quest0", "Comp");
         foreach (var type in new[] { typeof(ShipControlOld), typeof(PlayerFrigate), typeof(PlayerCruiser), typeof(PlayerDestroyer), typeof(PlayerManOfWar) })
@@ -494,7 +493,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J32_TheOldTutorialFadesInSailsAndWalksThroughItsMessages()
+    public void TheOldTutorialFadesInSailsAndWalksThroughItsMessages()
     {
         Start("Quest0", "Comp");
         var q = new GameObject("Quest0old");
@@ -558,7 +557,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J33_ALoadTriggerLoadsTheNamedLevelOnceAndLeavingTheRemoveTriggerDropsIt()
+    public void ALoadTriggerLoadsTheNamedLevelOnceAndLeavingTheRemoveTriggerDropsIt()
     {
         Start("Quest0", "Comp");
         var streamer = new GameObject("Streamer").AddComponent<LoadObjects>();
@@ -578,7 +577,7 @@ public class ShopHudTests : Play
     }
 
     [Fact]
-    public void J34_RenderQueuesMirrorsAndTheOldBubbleFacingTheCamera()
+    public void RenderQueuesMirrorsAndTheOldBubbleFacingTheCamera()
     {
         Empty();
         var own = new GameObject("Own").AddComponent<MeshRenderer>().gameObject.AddComponent<RenderQueue>();
