@@ -57,8 +57,8 @@ public class EnemyShipScout : MonoBehaviour
         if (player != null) {
 			playerDist = Vector3.Distance(transform.position, player.transform.position);
 		}
-        // With no player found, playerDist stays 0, so the null test is what sends the ship back to
-        // patrol instead of attacking.
+        // With no player found, playerDist stays 0, so the null test is what sends the ship back
+        // to patrol instead of attacking.
         if (playerDist > 30 ||player == null) {
 			FollowWaypoints();
 		}

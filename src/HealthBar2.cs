@@ -138,7 +138,7 @@ public class HealthBar2 : MonoBehaviour
 			Bar2.pixelInset = pos2;
 		}
 		// The label shows the trailing value, so it counts down or up along with the bar.
-		Count.text = "" + SmoothHealth + "" + "/" + Player.MaxHealth; // Displays Health Count
+		Count.text = "" + SmoothHealth + "/" + Player.MaxHealth; // Displays Health Count
 		
 	}
 }

@@ -52,7 +52,7 @@ public class TreasureSpawner : MonoBehaviour
     public virtual void Spawn1()
     {
         GameObject Clone;
-        // Chest must carry a Treasure component, or the cast below fails.
+        // Chest must carry a Treasure component, or the lookup below finds none and throws.
         Clone = (GameObject)Instantiate(Chest, TreasureLoc1.position, Quaternion.identity);
         Clone.GetComponent<Treasure>().SaveString = "Treasure1";
     }
