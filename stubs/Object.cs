@@ -80,7 +80,6 @@ namespace UnityEngine
         public Collider collider { get { return gameObject.collider; } }
         public Animation animation { get { return gameObject.animation; } }
         public AudioSource audio { get { return gameObject.audio; } }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
     }
 
